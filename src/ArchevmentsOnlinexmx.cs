@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ArchevmentsOnlinexmx : MonoBehaviour
+{
+    public static void UnLockArchevments(string ArtchevmentName, int Money)
+    {
+    }
+    public static void UnLockArchevmentsIos(string TEST_ACHIEVEMENT_1_ID, int Money)
+    {
+    }
+
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Garage menu handlers that forward rim, wheel, texture and save actions to the car currently
+/// shown by MainMenuScript.newVehicle.
+/// </summary>
+public class MenuRimManager : MonoBehaviour
+{
+
+    public RimsManagers rimsManagers;
+    public Slider FrontWheelsSwap;
+    public Slider WheelsWidth;
+    public Slider RimsSize;
+    public Slider TireSize;
+    public Slider wheelsCamper;
+    private CarTexts WheelsManagers;
+    private RCCCarControllerV2 RCCCarController;
+
+    public void ChangeRim(bool next)
+    {
+        if (rimsManagers == null)
+        {
+            WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
+            rimsManagers = WheelsManagers.Wheels[0].transform.parent.GetComponent<RimsManagers>();
+        }
+
+        // Looked up again on every call, so the rim manager always belongs to the vehicle shown
+        // now, even after a car switch.
+        rimsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>().Wheels[0].transform.parent.GetComponent<RimsManagers>();
+        rimsManagers.ChangeRim(next);
+        // Uses WheelsManagers as cached earlier; it is only set here when rimsManagers was null.
+        WheelsManagers.GetDiskUpdateForMat(false);
+        WheelsManagers.GetSlidUpdateForMat(false);
+        WheelsManagers.RimMaterials();
+    }
+    public void SwapWheels()
+    {
+        if (WheelsManagers == null)
+        {
+            WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
+
+        }
+        // Fetched fresh each time so camber goes to the current vehicle's controller.
+        RCCCarController = GetComponent<MainMenuScript>().newVehicle.GetComponent<RCCCarControllerV2>();
+
+
+        // Each call adds another listener and never removes old ones, so repeated calls make one
+        // slider change run several times.
+        FrontWheelsSwap.onValueChanged.AddListener(delegate (float a) { WheelsManagers.SwapWheelsFront(FrontWheelsSwap.value); });
+        WheelsWidth.onValueChanged.AddListener(delegate (float a) { WheelsManagers.WheelsWidth(WheelsWidth.value); });
+        RimsSize.onValueChanged.AddListener(delegate (float a) { WheelsManagers.RimsSize(RimsSize.value); });
+        TireSize.onValueChanged.AddListener(delegate (float a) { WheelsManagers.TireSize(TireSize.value); });
+        wheelsCamper.onValueChanged.AddListener(delegate (float a) { RCCCarController.CamberWheelsValue(wheelsCamper.value); });
+    }
+    public void SetWheelsChange(int value)
+    {
+
+
+
+        if (rimsManagers == null)
+        {
+            WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
+            rimsManagers = WheelsManagers.Wheels[0].transform.parent.GetComponent<RimsManagers>();
+
+        }
+
+        // Runs before ChangeType is set, so the slider listeners exist and WheelsManagers is set.
+        SwapWheels();
+        WheelsManagers.ChangeType = value;
+        rimsManagers.ChangeType = value;
+
+    }
+    public void ChangeDiskTexture()
+    {
+        if (WheelsManagers == null)
+        {
+            WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
+        }
+
+        WheelsManagers.GetDiskUpdateForMat(true);
+    }
+    public void ChangeTireTexture()
+    {
+        if (WheelsManagers == null)
+        {
+            WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
+        }
+        WheelsManagers.GetSlidUpdateForMat(true);
+    }
+    public void saveWeels()
+    {
+        if (WheelsManagers == null)
+        {
+            WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
+        }
+
+        WheelsManagers.serializWheelsDeta();
+    }
+
+
+
+}
