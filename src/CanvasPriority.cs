@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using ScrollRectItemsAdapter.Demos.AllKindsOfEffects.Backend;
 public class CanvasPriority : MonoBehaviour
 {
 	

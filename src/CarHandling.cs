@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DecalSystem;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
 using DecalSaveLoad;
 
 /// <summary>

@@ -2,11 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.Effects;
 using UnityEngine.SceneManagement;
 
-using DecalSystem;
-using DecalSystemSample;
 using ch.sycoforge.Decal;
 
 /// <summary>
@@ -638,8 +635,8 @@ public class CarTexts : MonoBehaviour
 		// separately in WheelCamber.
 		WheelserializData.RimNunAndCamber = new Vector2(rimsManagers.rimNum, rimsManagers.RearrimNum);
 		WheelserializData.WheelAndDiskTixture = new Vector2(TireTextuerCount, DiskTextureCount);
-		WheelserializData.RimColor = HexRGB.ColorToHex(RimMaterial.color);
-		WheelserializData.GlassColor = HexRGB.ColorToHex(WindowsColorInstance.color);
+		WheelserializData.RimColor = ColorPickerTester.ColorToHex(RimMaterial.color);
+		WheelserializData.GlassColor = ColorPickerTester.ColorToHex(WindowsColorInstance.color);
 		WheelserializData.WheelsType = WheelsType;
 		WheelserializData.WheelsSmokeColor = GetComponent<RCCCarControllerV2>().SmokeColorNumber;
 		WheelserializData.WheelCamber = GetComponent<RCCCarControllerV2>().CamberValue;
@@ -781,11 +778,11 @@ public class CarTexts : MonoBehaviour
 			GetDiskUpdateForMat(false);
 			RimMaterials();
 
-			RimMaterial.color = MenuDecalManagers.Hex2RGB(WheelserializData.RimColor);
+			RimMaterial.color = ColorPickerTester.Hex2RGB(WheelserializData.RimColor);
 			// GlassColor is checked for null before use, while RimColor is used unchecked.
 			if (WheelserializData.GlassColor != null)
 			{
-				WindowsColorInstance.color = MenuDecalManagers.Hex2RGB(WheelserializData.GlassColor);
+				WindowsColorInstance.color = ColorPickerTester.Hex2RGB(WheelserializData.GlassColor);
 			}
 			GetComponent<RCCCarControllerV2>().SetSmokeColor(WheelserializData.WheelsSmokeColor);
 			GetComponent<RCCCarControllerV2>().CamberWheelsValue(WheelserializData.WheelCamber);

@@ -292,7 +292,7 @@ public class CharacterCustomize : MonoBehaviour {
             SaveLoad.MaskNum=MaskNumber;
             SaveLoad.SkinNum=SkinNumber;
             SaveLoad.SkinColor=SkinColor;
-           string a= JsonConvertx.SerializeObject(SaveLoad);
+           string a= JsonConvert.SerializeObject(SaveLoad);
             PlayerPrefs.SetString("CharacterCustomize",a);
            
         
@@ -306,7 +306,7 @@ public class CharacterCustomize : MonoBehaviour {
         // everything to 0.
         if (characterData != null && characterData.Length > 5)
         {
-            data = JsonConvertx.DeserializeObject<CharacterDeta>(characterData);
+            data = JsonConvert.DeserializeObject<CharacterDeta>(characterData);
         }
         if (data != null)
         {

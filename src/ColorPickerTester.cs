@@ -494,7 +494,7 @@ public class ColorPickerTester : MonoBehaviour {
 	/// Accepts 6 or 3 digits, with or without '#'. "F80" expands to FF, 88, 00. Any other length
 	/// gives opaque black, and non-hex digits throw FormatException.
 	/// </summary>
-	private Color Hex2RGB(string hexColor)
+	public static Color Hex2RGB(string hexColor)
 	{
 		if (hexColor.IndexOf('#') != -1)
 		{

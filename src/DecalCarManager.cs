@@ -227,7 +227,7 @@ public class DecalCarManager : MonoBehaviour{
 					Decal.transform.localRotation = DecalsList [count].DecalRot;
 					Decal.transform.localScale = DecalsList [count].DecalScale;
 
-					Decal.vertexColor = MenuDecalManagers.Hex2RGB (DecalsList [count].DecalColor.ToString ());
+					Decal.vertexColor = ColorPickerTester.Hex2RGB (DecalsList [count].DecalColor.ToString ());
 
 					Decal.uv1RectangleIndex = DecalsList [count].DecalImage;
 					DecalRunTime.UpdateProjector (Decal);
@@ -270,7 +270,7 @@ public class DecalCarManager : MonoBehaviour{
 		// Saves every projector in order, so the next load restores them to the same indices.
 		foreach ( DS_DecalProjector Decal in DecalRunTime.a_Projector ) {
 
-			DecalsList.Add(new DecalSaveLoad.Decalsserialization(Decal.transform.localPosition, Decal.transform.localRotation, Decal.transform.localScale, MenuDecalManagers.ColorToHex (Decal.vertexColor), Decal.uv1RectangleIndex
+			DecalsList.Add(new DecalSaveLoad.Decalsserialization(Decal.transform.localPosition, Decal.transform.localRotation, Decal.transform.localScale, ColorPickerTester.ColorToHex (Decal.vertexColor), Decal.uv1RectangleIndex
 			    ));
 
 

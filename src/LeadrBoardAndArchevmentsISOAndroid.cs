@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using SA.Common.Pattern;
-using UnionAssets.FLE;
 
 public class LeadrBoardAndArchevmentsISOAndroid : BaseIOSFeaturePreview {
     public int hiScore = 100;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Analytics;
 using UnityEngine.Advertisements;
 using UnityEngine.Audio;
 /// <summary>

@@ -18,14 +18,14 @@ namespace RoadSystem
             if (key != 0)
             {
                 testmap.Clear();
-                testmap = Newtonsoft.Json.JsonConvertx.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
+                testmap = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
             }
             // Add throws on an existing key, so the stored map and counter stay as they were if a
             // suffixed name repeats.
             testmap.Add(mName + key.ToString(), map);
             // The counter is written only after the map, so both change together on success.
             key++;
-            string testj = Newtonsoft.Json.JsonConvertx.SerializeObject(testmap);
+            string testj = Newtonsoft.Json.JsonConvert.SerializeObject(testmap);
             PlayerPrefs.SetString("Testmapx", testj);
             PlayerPrefs.SetInt("D_Key", key);
             foreach (KeyValuePair<string, List<SerializeMap>> entry in testmap)
@@ -40,7 +40,7 @@ namespace RoadSystem
         /// </summary>
         public string SerializeMapOnline(List<SerializeMap> map)
         {
-            string sendMap = Newtonsoft.Json.JsonConvertx.SerializeObject(map);
+            string sendMap = Newtonsoft.Json.JsonConvert.SerializeObject(map);
             return sendMap;
         }
 
@@ -48,14 +48,14 @@ namespace RoadSystem
         public List<SerializeMap> LoadMapOnline(string key)
         {
            
-            List<SerializeMap> receivedMap = Newtonsoft.Json.JsonConvertx.DeserializeObject<List<SerializeMap>>(key);
+            List<SerializeMap> receivedMap = Newtonsoft.Json.JsonConvert.DeserializeObject<List<SerializeMap>>(key);
             return receivedMap;
         }
 
         public List<SerializeMap> LoadMap(string MapNum)
         {
             Dictionary<string, List<SerializeMap>> testmap = new Dictionary<string, List<SerializeMap>>();
-            testmap = Newtonsoft.Json.JsonConvertx.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
+            testmap = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
 
             // The key must be the full stored name including its numeric suffix; an unknown key
             // throws KeyNotFoundException.
@@ -65,7 +65,7 @@ namespace RoadSystem
         public List<SerializeMap> LoadMapForSend(string MapNum)
         {
             Dictionary<string, List<SerializeMap>> testmap = new Dictionary<string, List<SerializeMap>>();
-            testmap = Newtonsoft.Json.JsonConvertx.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
+            testmap = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
 
             return testmap[MapNum];
 
