@@ -105,14 +105,13 @@ public class CarTexts : MonoBehaviour
         //save police default wheels value ones 
         if (GetComponent<ColorPickerTester>().CarName == "Ford_police" || GetComponent<ColorPickerTester>().CarName=="FJ_Police")
         {
-            // Both police keys are checked, but the write always goes to this car's own key. A
-            // police car whose own key is already filled can still get DwheelDeta written over it
-            // when the other police key is short.
-            if (PlayerPrefs.GetString("Ford_policeWheels").Length < 5)
+            // Each police car checks only its own key, so DwheelDeta is written there only when
+            // nothing is saved for that car.
+            if (GetComponent<ColorPickerTester>().CarName == "Ford_police" && PlayerPrefs.GetString("Ford_policeWheels").Length < 5)
             {
                 PlayerPrefs.SetString(GetComponent<ColorPickerTester>().CarName + "Wheels", DwheelDeta);
             }
-            if (PlayerPrefs.GetString("FJ_PoliceWheels").Length < 5)
+            if (GetComponent<ColorPickerTester>().CarName == "FJ_Police" && PlayerPrefs.GetString("FJ_PoliceWheels").Length < 5)
             {
                 PlayerPrefs.SetString(GetComponent<ColorPickerTester>().CarName + "Wheels", DwheelDeta);
             }

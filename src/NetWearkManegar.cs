@@ -345,6 +345,8 @@ public class NetWearkManegar : Photon.PunBehaviour {
 			PhotonNetwork.room.SetCustomProperties (VchatFalgIS, null, false);
 		
 		}else{
+			// Players in the room wait for "VC" before going on, so voice off is announced too.
+			PhotonNetwork.room.SetCustomProperties (new ExitGames.Client.Photon.Hashtable () { { "VC", "OFF" } }, null, false);
 			Destroy (PlayerV.GetComponent<PhotonVoiceRecorder> ());
 			Destroy (PlayerV.GetComponent<PhotonVoiceSpeaker> ());
 			Destroy (PlayerV.GetComponent<AudioSource> ());
@@ -430,6 +432,9 @@ public class NetWearkManegar : Photon.PunBehaviour {
 				RoomItem.transform.Find ("Text").GetComponent<Text> ().text = ArabicFixer.Fix(room.name,false,false) + " : " + room.playerCount + " / " + room.maxPlayers;
 					RoomItem.GetComponent<JoinRoomButton> ().netWearkManegar = xNet;
 					RoomItem.GetComponent<JoinRoomButton> ().RoomName = room.name;
+					// The item joins with the room's map and weather, as the lobby lists them.
+					RoomItem.GetComponent<JoinRoomButton> ().MapNumper = int.Parse (room.customProperties ["M"].ToString ());
+					RoomItem.GetComponent<JoinRoomButton> ().WeatherNum = int.Parse (room.customProperties ["W"].ToString ());
 
 					RoomItem.transform.parent = ParintOfList.transform;
 			}
@@ -450,6 +455,8 @@ public class NetWearkManegar : Photon.PunBehaviour {
 				RoomItem.transform.Find ("Text").GetComponent<Text> ().text = ArabicFixer.Fix(room.name,false,false) + " : " + room.playerCount + " / " + room.maxPlayers;
 				RoomItem.GetComponent<JoinRoomButton> ().netWearkManegar = xNet;
 				RoomItem.GetComponent<JoinRoomButton> ().RoomName = room.name;
+				RoomItem.GetComponent<JoinRoomButton> ().MapNumper = int.Parse (room.customProperties ["M"].ToString ());
+				RoomItem.GetComponent<JoinRoomButton> ().WeatherNum = int.Parse (room.customProperties ["W"].ToString ());
 
 				RoomItem.transform.parent = ParintOfSearch.transform;
 			}
@@ -624,6 +631,8 @@ public class NetWearkManegar : Photon.PunBehaviour {
 	}
 	public void RefreshNwo(bool refr)
 	{
+		RefreshNow = refr;
+		if (refr) StartCoroutine (PlayerListRefresh ());
 	}
 
 	IEnumerator PlayerListRefresh()

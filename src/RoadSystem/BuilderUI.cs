@@ -62,8 +62,10 @@ namespace RoadSystem
 
 
                         // A new road always starts with the start piece, which is the first block
-                        // and cannot be undone away since undo is then disabled.
+                        // and cannot be undone away: its undo step is dropped and undo disabled.
                         AddBlock("Start_Road-block");
+                        RoadUndo.undoActions.Clear();
+                        RoadUndo.undoObjects.Clear();
                         undoButton.interactable = false;
                     }    
                 }

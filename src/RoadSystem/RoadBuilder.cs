@@ -245,6 +245,8 @@ namespace RoadSystem
             {
                 var blockPrefab = Resources.Load<GameObject>("Road/" + Mj.BlockName);
                 GameObject blockObject = GameObject.Instantiate(blockPrefab);
+                // Named as the prefab, as AddBlock names its pieces, so saving the edited road stores the prefab name.
+                blockObject.name = Mj.BlockName;
 
                 Block b = blockObject.GetComponent<Block>();
                 b.angle = Mj.Angle;

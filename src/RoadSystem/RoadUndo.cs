@@ -45,12 +45,16 @@ namespace RoadSystem
 
         public static void PerformUndo()
         {
+            // What re-applies the step goes on the redo lists: adding the block again, or deleting it again.
+            RoadBuilder rb = (RoadBuilder)undoActions[undoActions.Count - 1].Target;
+            redoActions.Add(undoActions[undoActions.Count - 1] == rb.UndoAddBlock ? (UndoAction)rb.AddBlock : rb.RemoveBlock);
+            redoObjects.Add(undoObjects[undoObjects.Count - 1]);
             // Runs the most recent undo with its recorded block; calling with an empty history
             // throws.
             undoActions[undoActions.Count - 1](((Block)undoObjects[undoObjects.Count - 1]));
 
-            undoActions.Remove(undoActions[undoActions.Count - 1]);
-            undoObjects.Remove(undoObjects[undoObjects.Count - 1]);
+            undoActions.RemoveAt(undoActions.Count - 1);
+            undoObjects.RemoveAt(undoObjects.Count - 1);
 
             if (undoActions.Count < 1)
             {
@@ -60,6 +64,17 @@ namespace RoadSystem
 
         public static void PerformRedo()
         {
+            // The builder's own add or delete records the step for undo again, and RecordObject empties the
+            // redo lists, so the rest of them is put back afterwards.
+            List<UndoAction> actions = redoActions;
+            List<System.Object> objects = redoObjects;
+            UndoAction a = actions[actions.Count - 1];
+            Block b = (Block)objects[objects.Count - 1];
+            actions.RemoveAt(actions.Count - 1);
+            objects.RemoveAt(objects.Count - 1);
+            a(b);
+            redoActions = actions;
+            redoObjects = objects;
         }
     }
 

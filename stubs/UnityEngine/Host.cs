@@ -249,7 +249,10 @@ namespace UnityEngine
             {
                 if (!c.done && (!c.owner.alive || !c.owner.gameObject.activeInHierarchy)) c.done = true;
                 if (c.done) { coroutines.Remove(c); continue; }
-                if (Ready(c, endOfFrame)) Step(c);
+                bool ready;
+                try { ready = Ready(c, endOfFrame); }
+                catch (Exception e) { Report(e); c.done = true; continue; }
+                if (ready) Step(c);
             }
         }
     }

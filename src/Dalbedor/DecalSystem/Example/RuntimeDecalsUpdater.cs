@@ -215,7 +215,7 @@ namespace Dalbedor.DecalSystem.Example
 		}
           public void StopScale()
 	        {
-         
+            StartCoroutine(WaitScale());
 	        }
             private IEnumerator WaitScale()
             {
