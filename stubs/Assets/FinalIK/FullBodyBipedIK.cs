@@ -8,6 +8,13 @@ namespace RootMotion.FinalIK
     public class FullBodyBipedIK : MonoBehaviour
     {
         public IKSolverFullBodyBiped solver = new IKSolverFullBodyBiped();
+
+        // The solver uses the effectors' offsets once a frame and clears them; this happens before the frame's LateUpdates.
+        void Update()
+        {
+            foreach (var e in new[] { solver.bodyEffector, solver.leftShoulderEffector, solver.rightShoulderEffector, solver.leftThighEffector, solver.rightThighEffector, solver.leftHandEffector, solver.rightHandEffector, solver.leftFootEffector, solver.rightFootEffector })
+                e.positionOffset = Vector3.zero;
+        }
     }
 
     [Serializable]
@@ -35,7 +42,6 @@ namespace RootMotion.FinalIK
         public Quaternion rotation = Quaternion.identity;
         public float positionWeight;
         public float rotationWeight;
-        // The solver would add this each update and clear it; here it just accumulates.
         public Vector3 positionOffset;
     }
 
