@@ -8,27 +8,20 @@ using RoadSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static RoadScene;
 
 static class Program
 {
-    static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
-    static BuilderUI ui;
-    static RoadBuilder builder;
-
     static void Main(string[] args)
     {
         if (args.Length == 0)
             args = new[] { "add:Straight", "add:Curve", "flip", "add:Ramp", "angle:0.25", "add:Straight", "select:2",
                 "delete", "undo", "redo", "undo", "save:MyRoad" };
-        // Shape data as set on each prefab: end point (piece space), exit direction, rotatable, flippable.
-        Piece("Start_Road-block", new Vector3(0, 0, 10), Vector3.forward, false, false);
-        Piece("Straight", new Vector3(0, 0, 20), Vector3.forward, false, false);
-        Piece("Curve", new Vector3(10, 0, 10), Vector3.right, false, true);
-        Piece("Ramp", new Vector3(0, 2, 10), Vector3.forward, true, false);
+        RegisterPieces();
         // As the saved-maps list leaves them for a new road.
         PlayerPrefs.SetString("MapToEdit", "NULL");
         PlayerPrefs.SetString("MapLoad", "0");
-        Host.SceneBuilders["RoadBuilder"] = BuildScene;
+        Host.SceneBuilders["RoadBuilder"] = () => BuildScene();
         Host.LoadScene("RoadBuilder");
         Host.Run(0.1f);
         PrintRoad();
@@ -49,6 +42,37 @@ static class Program
             PrintRoad();
             if (c[0] == "save") Console.WriteLine("  Testmapx = " + PlayerPrefs.GetString("Testmapx"));
         }
+    }
+
+    static void Press(Button b)
+    {
+        if (b == null || !b.gameObject.activeInHierarchy || !b.interactable) { Console.WriteLine("  (no such button, or it is off)"); return; }
+        try { b.onClick.Invoke(); }
+        catch (Exception e) { Console.WriteLine("  " + e.GetType().Name + ": " + e.Message); }
+    }
+
+    static void PrintRoad()
+    {
+        foreach (Block b in builder.blocks)
+            Console.WriteLine($"  {b.BlockNumber,2} {b.name,-17} position {b.transform.position} rotation {b.transform.eulerAngles}"
+                + (b.flipped ? " flipped" : "") + (b == RoadBuilder.selectedBlock ? " (selected)" : ""));
+    }
+}
+
+/// <summary>The road builder scene as its scene file builds it, and the road-piece prefabs it loads (the tests build it too).</summary>
+public static class RoadScene
+{
+    public static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
+    public static BuilderUI ui;
+    public static RoadBuilder builder;
+
+    public static void RegisterPieces()
+    {
+        // Shape data as set on each prefab: end point (piece space), exit direction, rotatable, flippable.
+        Piece("Start_Road-block", new Vector3(0, 0, 10), Vector3.forward, false, false);
+        Piece("Straight", new Vector3(0, 0, 20), Vector3.forward, false, false);
+        Piece("Curve", new Vector3(10, 0, 10), Vector3.right, false, true);
+        Piece("Ramp", new Vector3(0, 2, 10), Vector3.forward, true, false);
     }
 
     static void Piece(string name, Vector3 end, Vector3 direction, bool rotate, bool flip)
@@ -81,7 +105,7 @@ static class Program
         return buttons[name] = b;
     }
 
-    static void BuildScene()
+    public static void BuildScene(bool deleteAll = false)
     {
         var uoc = Add<UltimateOrbitCamera>("OrbitCamera");
         var cam = Add<BuilderCamera>("Main Camera");
@@ -93,6 +117,7 @@ static class Program
         var canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
         ui = Add<BuilderUI>("BuilderUI", canvas);
         ui.builder = builder;
+        ui.DeleteALL = deleteAll;
         ui.slider = Add<Slider>("AngleSlider", canvas);
         ui.slider.onValueChanged.AddListener(v => ui.UpdateAngle());
         ui.slider.gameObject.SetActive(true);
@@ -112,19 +137,5 @@ static class Program
         Resources.Register("UI/BlockButton", blockButton);
         ui.blockButton = blockButton;
         foreach (Component c in new Component[] { uoc, cam, builder, undo, ui }) c.gameObject.SetActive(true);
-    }
-
-    static void Press(Button b)
-    {
-        if (b == null || !b.gameObject.activeInHierarchy || !b.interactable) { Console.WriteLine("  (no such button, or it is off)"); return; }
-        try { b.onClick.Invoke(); }
-        catch (Exception e) { Console.WriteLine("  " + e.GetType().Name + ": " + e.Message); }
-    }
-
-    static void PrintRoad()
-    {
-        foreach (Block b in builder.blocks)
-            Console.WriteLine($"  {b.BlockNumber,2} {b.name,-17} position {b.transform.position} rotation {b.transform.eulerAngles}"
-                + (b.flipped ? " flipped" : "") + (b == RoadBuilder.selectedBlock ? " (selected)" : ""));
     }
 }

@@ -32,6 +32,10 @@ namespace RoadSystem
                 if (PlayerPrefs.GetString("MapToEdit") != "NULL")
                 {
                     undoButton.interactable = false;
+                    RoadUndo.undoActions.Clear();
+                    RoadUndo.undoObjects.Clear();
+                    RoadUndo.redoActions.Clear();
+                    RoadUndo.redoObjects.Clear();
                     slider.gameObject.SetActive(false);
                     string xname = PlayerPrefs.GetString("MapToEdit");
 

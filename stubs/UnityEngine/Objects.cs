@@ -428,7 +428,9 @@ namespace UnityEngine
                     return copy;
             }
             var type = v.GetType();
-            if (type.IsClass && type.IsSerializable && depth < 10 && !(v is IDictionary))
+            // Scripts' serialisable structs are copied field by field too, so their references are remapped.
+            bool scriptStruct = type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.Assembly != engine && type.Assembly != typeof(int).Assembly;
+            if ((type.IsClass || scriptStruct) && type.IsSerializable && depth < 10 && !(v is IDictionary))
             {
                 var copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                     ? Activator.CreateInstance(type, true)
