@@ -722,7 +722,7 @@ public class CharacterManager : MonoBehaviour
         // with its interior state.
         if (player.ID == GetComponent<PhotonView>().ownerId)
         {
-            interiorScript.SetPlayerUp(CharIk);
+            if (InCar && !IsMyCar) interiorScript.SetPlayerUp(CharIk);
             GetComponent<CarTexts>().inter.GetComponent<InteriorScript>().ReSet();
 
             Destroy(CharacterController);

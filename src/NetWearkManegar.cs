@@ -689,7 +689,7 @@ public class NetWearkManegar : Photon.PunBehaviour {
 					PlayerItem.transform.parent = PlayerScoreList.transform;
 					NumberOfPlayer = 2;
 				} else {
-					PlayerItem.transform.Find ("Text").GetComponent<Text> ().text = NumberOfPlayer + ". " + Player;
+					PlayerItem.transform.Find ("Text").GetComponent<Text> ().text = NumberOfPlayer++ + ". " + Player;
 					PlayerItem.transform.parent = PlayerScoreList.transform;
 				}
 				
