@@ -21,6 +21,17 @@ public class MainMenuScript : MonoBehaviour
     {
         // ColorPickerTester.SaveCarColor saves the drift from here.
         DriftSlider.onValueChanged.AddListener(value => PlayerPrefs.SetFloat("DriftSlider", value));
+        // ColorPickerTester.SaveCarColor saves the suspension from the shown car's wheel colliders.
+        FrontSus.onValueChanged.AddListener(value =>
+        {
+            var car = newVehicle.GetComponent<RCCCarControllerV2>();
+            car.FrontLeftWheelCollider.suspensionDistance = car.FrontRightWheelCollider.suspensionDistance = value;
+        });
+        RearSus.onValueChanged.AddListener(value =>
+        {
+            var car = newVehicle.GetComponent<RCCCarControllerV2>();
+            car.RearLeftWheelCollider.suspensionDistance = car.RearRightWheelCollider.suspensionDistance = value;
+        });
     }
 
     /// <summary>Marks the loaded wheel type's button green, the others white.</summary>

@@ -257,6 +257,7 @@ public class OptionsMenu : MonoBehaviour {
 				netWearkManegar.PlayerV.GetComponent<RCCCarControllerV2>().joystickcontroller = false;			
 				netWearkManegar.PlayerV.GetComponent<CharacterManager> ().CharacterController.GetComponent<CharacterInput> ().IsJoystic = false;
 				CharacterCamera.GetComponent<ThirdPersonCamera.FreeForm>().IsJoystic = false;
+					JoysticCharacterEnable ();
 			} else if (Application.loadedLevelName != "1_gameUi") {
 				rCCCarChange.instance.GetComponent<RCCCarControllerV2> ().steeringWheelControl = false;
 				rCCCarChange.instance.GetComponent<RCCCarControllerV2> ().useAccelerometerForSteer = true;
@@ -267,6 +268,7 @@ public class OptionsMenu : MonoBehaviour {
 				rCCCarChange.instance.GetComponent<RCCCarControllerV2>().joystickcontroller = false;
 				rCCCarChange.instance.GetComponent<CharacterManager> ().CharacterController.GetComponent<CharacterInput> ().IsJoystic = false;
 				CharacterCamera.GetComponent<ThirdPersonCamera.FreeForm>().IsJoystic = false;
+					JoysticCharacterEnable ();
 			}
 
 		}
@@ -287,6 +289,7 @@ public class OptionsMenu : MonoBehaviour {
 				netWearkManegar.PlayerV.GetComponent<RCCCarControllerV2>().joystickcontroller = false;
 				netWearkManegar.PlayerV.GetComponent<CharacterManager> ().CharacterController.GetComponent<CharacterInput> ().IsJoystic = false;
 				CharacterCamera.GetComponent<ThirdPersonCamera.FreeForm>().IsJoystic = false;
+					JoysticCharacterEnable ();
 			}
 			else if(Application.loadedLevelName != "1_gameUi")
 			{
@@ -299,6 +302,7 @@ public class OptionsMenu : MonoBehaviour {
 				rCCCarChange.instance.GetComponent<RCCCarControllerV2>().joystickcontroller = false;
 				rCCCarChange.instance.GetComponent<CharacterManager> ().CharacterController.GetComponent<CharacterInput> ().IsJoystic = false;
 				CharacterCamera.GetComponent<ThirdPersonCamera.FreeForm>().IsJoystic = false;
+					JoysticCharacterEnable ();
 			}
 
 

@@ -62,7 +62,7 @@ public class MenuTests : GameTest
 
         var go = Obj("Options", false);
         var main = go.AddComponent<MainMenuScript>();
-        main.DriftSlider = Obj("Drift").AddComponent<Slider>();
+        (main.DriftSlider, main.FrontSus, main.RearSus) = (Obj("Drift").AddComponent<Slider>(), Obj("FrontSus").AddComponent<Slider>(), Obj("RearSus").AddComponent<Slider>());
         main.newVehicle = vehicle;
         var m = go.AddComponent<OptionsMenu>();
         m.Englesh = Obj("EN", false);
@@ -319,6 +319,12 @@ public class MenuTests : GameTest
         Assert.Equal((false, false, false, false, true, true, true), Flags());
         Assert.False(m.rCCMobileButtons.gasButton.activeSelf);
         Assert.False(m.rCCMobileButtons.boostButton.activeSelf);
+        m.ChangeControls(2);
+        Assert.Equal((false, false, true, true, false, false, false), Flags());
+        Assert.True(m.Arrw.activeSelf);
+        Assert.All(new[] { m.rCCMobileButtons.gasButton, m.rCCMobileButtons.brakeButton, m.rCCMobileButtons.handbrakeButton,
+            m.rCCMobileButtons.boostButton }, b => Assert.True(b.activeSelf));
+        m.ChangeControls(4);
         m.ChangeControls(3);
         Assert.Equal((false, true, false, true, false, false, false), Flags());
         Assert.True(m.Steering.activeSelf);
@@ -328,7 +334,10 @@ public class MenuTests : GameTest
         m.ChangeControls(4);
         Assert.False(m.CharJoyLeft.activeSelf);
         Assert.False(m.CharJoyRight.activeSelf);
-        Assert.Equal(4, PlayerPrefs.GetInt("control"));
+        m.ChangeControls(1);
+        Assert.True(m.CharJoyLeft.activeSelf);
+        Assert.True(m.CharJoyRight.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("control"));
         Assert.Empty(Host.Exceptions);
     }
 

@@ -16,14 +16,6 @@ public class PaintTests : GameTest
 
     static HSVPicker Picker(GameObject o) => o.GetComponent<HSVPicker>();
 
-    // As the garage's suspension sliders set the shown car's wheel colliders.
-    static void Suspension(GameObject car, float front, float rear)
-    {
-        var rcc = car.GetComponent<RCCCarControllerV2>();
-        rcc.FrontLeftWheelCollider.suspensionDistance = rcc.FrontRightWheelCollider.suspensionDistance = front;
-        rcc.RearLeftWheelCollider.suspensionDistance = rcc.RearRightWheelCollider.suspensionDistance = rear;
-    }
-
     static float[] Suspensions(GameObject car) => car.GetComponent<RCCCarControllerV2>().allWheelColliders.Select(w => w.suspensionDistance).ToArray();
 
     static void Rgb(Color expected, Color actual) => Assert.Equal(expected, new Color(actual.r, actual.g, actual.b));
@@ -62,7 +54,7 @@ public class PaintTests : GameTest
         var texts = car.GetComponent<CarTexts>();
         (texts.rearCarNumberAR.text, texts.rearCarNumberEN.text, texts.rearCarCharAR.text, texts.rearCarCharEN.text) = ("١٢٣", "123", "ا ب ج", "ABC");
         (texts.FrontText.text, texts.RearText.text) = ("FAST", "SLOW");
-        Suspension(car, 0.35f, 0.15f);
+        (menu.FrontSus.value, menu.RearSus.value) = (0.35f, 0.15f);
         menu.GearToggle.isOn = true;
         menu.DriftSlider.value = 0.8f;
         car.GetComponent<DecalCarManager>().DesableFT();
@@ -96,8 +88,8 @@ public class PaintTests : GameTest
     [Fact]
     public void ZeroSuspensionCountsAsUnset()
     {
-        var car = Spawn("1_gameUi", out _);
-        Suspension(car, 0.3f, 0);
+        var car = Spawn("1_gameUi", out var menu);
+        (menu.FrontSus.value, menu.RearSus.value) = (0.3f, 0);
         car.GetComponent<ColorPickerTester>().SaveCarColor();
         var saved = new SaveMyGameData.ColorSaveData().LoadsavedColore(Car.Name, false);
         Assert.Equal((0.25f, 0.25f), (saved.FontSus, saved.RearSus));
