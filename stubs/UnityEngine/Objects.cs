@@ -426,11 +426,15 @@ namespace UnityEngine
                     var copy = (IList)Activator.CreateInstance(v.GetType());
                     foreach (var e in list) copy.Add(Remap(e, map, depth));
                     return copy;
+                case IDictionary dict:
+                    var dictCopy = (IDictionary)Activator.CreateInstance(v.GetType());
+                    foreach (DictionaryEntry e in dict) dictCopy[Remap(e.Key, map, depth)] = Remap(e.Value, map, depth);
+                    return dictCopy;
             }
             var type = v.GetType();
             // Scripts' serialisable structs are copied field by field too, so their references are remapped.
             bool scriptStruct = type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.Assembly != engine && type.Assembly != typeof(int).Assembly;
-            if ((type.IsClass || scriptStruct) && type.IsSerializable && depth < 10 && !(v is IDictionary))
+            if ((type.IsClass || scriptStruct) && type.IsSerializable && depth < 10)
             {
                 var copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                     ? Activator.CreateInstance(type, true)

@@ -76,7 +76,7 @@ public class CharacterTests : GameTest
 
     static readonly Color White = new Color32(0xEC, 0xEC, 0xEC, 255), Brown = new Color32(0x80, 0x65, 0x3D, 255);
 
-    // Job 11: masks and skins wrap, colours set both garments, the saved choice comes back, a short save gives 0, online the owner's choice reaches B's copy.
+    // Job 11: masks and skins wrap, colours set both garments, the saved choice comes back, a short save gives 0, online the owner's choice reaches B's copy, and each copy keeps its own blend shapes.
     [Fact]
     public void CharacterLookIsChosenSavedAndShared()
     {
@@ -115,6 +115,8 @@ public class CharacterTests : GameTest
         Host.Run(1.5f);
         Assert.Equal(chosen, Look(mine));
         Assert.Equal(chosen, Look(copy));
+        mine.GetComponent<CharacterCustomize>().CharacterMesh.SetBlendShapeWeight(7, 55);
+        Assert.Equal(0, copy.GetComponent<CharacterCustomize>().CharacterMesh.GetBlendShapeWeight(7));
         Assert.Empty(Host.Exceptions);
     }
 
