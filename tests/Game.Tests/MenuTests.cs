@@ -599,7 +599,7 @@ public class MenuTests : GameTest
             Everyplay.Calls);
     }
 
-    [Fact] // Job 20: typed Arabic is shown joined and in display order; other text as typed
+    [Fact] // Job 20: typed Arabic is shown joined and in display order, numbers and Latin words in reading order; other text as typed
     public void ArabicInput_ShownShaped()
     {
         var field = Obj("Field").AddComponent<InputField>();
@@ -613,12 +613,12 @@ public class MenuTests : GameTest
         online.SearchText = Obj("Search").AddComponent<Text>();
         online.PrivateRoomText = Obj("Private").AddComponent<Text>();
         online.PlayerNameText = Obj("Name").AddComponent<Text>();
-        online.SearchFix("باب");
+        online.SearchFix("غرفة 12");
         online.PrivateRoomFix("Room 7");
-        online.PlayerNameFix("سلام");
-        Assert.Equal("\uFE8F\uFE8E\uFE91", online.SearchText.text);
+        online.PlayerNameFix("Ali علي");
+        Assert.Equal("12 ﺔﻓﺮﻏ", online.SearchText.text);
         Assert.Equal("Room 7", online.PrivateRoomText.text);
-        Assert.Equal("\uFEE1\uFEFC\uFEB3", online.PlayerNameText.text);
+        Assert.Equal("ﻲﻠﻋ Ali", online.PlayerNameText.text);
     }
 
     [Fact] // Job 21: scene helpers: stop sign flag, direct children counted, canvas pushed back, 501 list items, two-key lookups

@@ -2,7 +2,8 @@
 // game's calls (ArabicFixer.Fix(text, showTashkeel, useHinduNumbers)). It is not the
 // original asset: it shapes Arabic letters into Unicode Arabic Presentation Forms-B
 // (isolated / initial / medial / final, plus lam-alef ligatures) and reverses the
-// result for left-to-right display. Text without Arabic letters is returned unchanged.
+// result for left-to-right display, each run of digits or other letters keeping its
+// reading order. Text without Arabic letters is returned unchanged.
 using System.Text;
 
 namespace ArabicSupport
@@ -58,6 +59,16 @@ namespace ArabicSupport
             }
         }
 
+        private static bool IsRightToLeft(char c)
+        {
+            return (c >= '\u0600' && c <= '\u06FF' && !char.IsDigit(c)) || (c >= '\uFB50' && c <= '\uFDFF') || (c >= '\uFE70' && c <= '\uFEFF');
+        }
+
+        private static bool IsLeftToRight(char c)
+        {
+            return char.IsDigit(c) || (char.IsLetter(c) && !IsRightToLeft(c));
+        }
+
         public static string Fix(string str, bool showTashkeel, bool useHinduNumbers)
         {
             if (string.IsNullOrEmpty(str)) return str;
@@ -105,6 +116,16 @@ namespace ArabicSupport
             // Reverse by characters for left-to-right display, keeping surrogate pairs in order.
             char[] result = shaped.ToString().ToCharArray();
             System.Array.Reverse(result);
+            // Runs of digits and other letters, with the spaces and punctuation inside them, keep their reading order.
+            for (int i = 0; i < result.Length; i++)
+            {
+                if (!IsLeftToRight(result[i])) continue;
+                int end = i;
+                for (int k = i + 1; k < result.Length && !IsRightToLeft(result[k]); k++)
+                    if (IsLeftToRight(result[k])) end = k;
+                System.Array.Reverse(result, i, end - i + 1);
+                i = end;
+            }
             for (int i = 0; i + 1 < result.Length; i++)
             {
                 if (char.IsLowSurrogate(result[i]) && char.IsHighSurrogate(result[i + 1]))
