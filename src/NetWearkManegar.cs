@@ -236,6 +236,7 @@ public class NetWearkManegar : Photon.PunBehaviour {
 	public void SetWeatherNumper(int weatherNum)
 	{
 		WeatherNumber = weatherNum;
+		PlayerPrefs.SetInt ("weather", weatherNum);
 	}
 	public void CreatRoom()
 	{

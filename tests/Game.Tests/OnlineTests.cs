@@ -239,6 +239,25 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact] // Job 13: the players already in a room see the joiner's saved paint and plates on the joiner's car
+    public void PlayersAlreadyThereSeeTheJoinersLook()
+    {
+        new SaveMyGameData.ColorSaveData().saveColore(Car.Name, new Color(0.2f, 0.4f, 0.6f), 0, 0.5f, 0.7f, Color.white, 0.5f, 0.35f, 0.15f, 1, 0, 4, 4);
+        new SaveMyGameData.ColorSaveData().CarSaveText(Car.Name + "Text", new SaveMyGameData.SaveTexting { rearCarNumberEN = "123", FrontText = "FAST",
+            STextWindowsColor = "#FF0000", LightColor = "#00FF00" });
+        Open();
+        PhotonNetwork.AddRoom("Show", 4, true, Props(1, 1), "Sara");
+        Listed("").JoinRoom();
+        Host.Frame();
+        var copy = PhotonNetwork.CopyFor(PhotonNetwork.playerList.First(p => p.name == "Sara"), net.PlayerV);
+        Host.Run(2.5f);
+        var paint = copy.GetComponent<ColorPickerTester>().CarBodyMehs.GetComponent<MeshRenderer>().sharedMaterial.color;
+        Assert.Equal(new Color(0.2f, 0.4f, 0.6f), new Color(paint.r, paint.g, paint.b));
+        var texts = copy.GetComponent<CarTexts>();
+        Assert.Equal(("123", "FAST"), (texts.rearCarNumberEN.text, texts.FrontText.text));
+        Assert.Empty(Host.Exceptions);
+    }
+
     [Fact] // Job 13, map 10: player 1 shares its saved road "MapLoad" as "CM"; a player joining from the list builds the same road from "CM"
     public void CustomRoadTravelsAsCM()
     {
@@ -266,31 +285,30 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 14: SetCloud codes 1-4; the room owner applies its own choice, a joining player the owner's "W"; offline the saved choice; GetWeather's names
+    [Fact] // Job 14: SetCloud codes 1-4; the room owner applies its own choice, a joining player the owner's "W"; offline the last choice; GetWeather's names
     public void WeatherFollowsTheOwner()
     {
-        PlayerPrefs.SetInt("weather", 2);
         Open();
         Create("Night", false, 1, 2);
         Assert.Equal((23f, 0.3f, 6), Sky());
+        Assert.Equal(("2", "ليل"), (Room("W").ToString(), net.GetWeather()));
         var storm = Object.FindObjectOfType<UnistormScript>();
         storm.SetCloud(1); Assert.Equal((23f, 0.3f, 3), Sky());
         storm.SetCloud(3); Assert.Equal((10f, 1.2f, 3), Sky());
         storm.SetCloud(4); Assert.Equal((16f, 1.2f, 8), Sky());
         storm.SetCloud(7); Assert.Equal((16f, 1.2f, 8), Sky());
         var names = new[] { "نهار", "ليل ماطر", "ليل", "نهار ماطر", "نهار" };
-        for (int i = 0; i < 5; i++) { PlayerPrefs.SetInt("weather", i); Assert.Equal((names[i], names[i]), (net.GetWeather(), storm.GetWeather())); }
+        for (int i = 0; i < 5; i++) { net.SetWeatherNumper(i); Assert.Equal((names[i], names[i]), (net.GetWeather(), storm.GetWeather())); }
         net.DisConnect(); Open();
 
-        PlayerPrefs.SetInt("weather", 2);
+        net.SetWeatherNumper(2);
         PhotonNetwork.AddRoom("Rain", 4, true, Props(1, 3), "Host");
         Listed("").JoinRoom();
         Assert.Equal((10f, 1.2f, 3), Sky());
 
         Host.LoadScene("3_T_mapCity");
-        PlayerPrefs.SetInt("weather", 1);
         Sky(null).SetActive(true);
-        Assert.Equal((23f, 0.3f, 3), Sky());
+        Assert.Equal((23f, 0.3f, 6), Sky());
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Realistic Car Controller v2's car controller with the game's additions: the fields and methods the
 // scripts call, kept as set (it drives nothing). Its sharing members send this car's saved look and tuning to the
 // other players' copies through the car's PhotonView, where they land in CarDeta, CarTextDeta, DecalsDeta,
-// WheelsDeta and the controller's tuning.
+// WheelsDeta and the controller's tuning; the owner's car sends its look once when it starts in a room.
 using UnityEngine;
 
 public class RCCCarControllerV2 : MonoBehaviour
@@ -46,6 +46,18 @@ public class RCCCarControllerV2 : MonoBehaviour
     void Awake()
     {
         allWheelColliders = GetComponentsInChildren<WheelCollider>(true);
+    }
+
+    /// <summary>The owner's car sends its saved look once when it starts in a room, to the players already there.</summary>
+    void Start()
+    {
+        var view = GetComponent<PhotonView>();
+        if (PhotonNetwork.inRoom && view != null && view.isMine)
+        {
+            ShareData();
+            ShareDecals();
+            SendWheelsDeta();
+        }
     }
 
     public void KillOrStartEngine() { engineRunning = !engineRunning; }
