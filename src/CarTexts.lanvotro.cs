@@ -628,7 +628,7 @@ public class CarTexts : MonoBehaviour
 		WheelserializData.FrontRearWheelWidth  = new Vector2(TireSizex[0].width,TireSizex[2].width);
 		WheelserializData.FrontRearrimsize  = new Vector2(TireSizex[0].rimsize,TireSizex[2].rimsize);
 		WheelserializData.FrontRearprofile  = new Vector2(TireSizex[0].profile,TireSizex[2].profile);
-		WheelserializData.FrontRearWheelCollider  = new Vector2(WheelsColliders[0].GetComponent<WheelCollider>().radius, WheelsColliders[2].GetComponent<WheelCollider>().radius);
+		WheelserializData.FrontRearWheelCollider  = new Vector2(TireSizex[0].radiusOfTire, TireSizex[2].radiusOfTire);
 		string PrefsDetaKey = GetComponent<ColorPickerTester>().CarName + "Wheels";
 		// Despite the field name, this stores the front and rear rim numbers. Camber is saved
 		// separately in WheelCamber.
@@ -759,8 +759,8 @@ public class CarTexts : MonoBehaviour
                 TireSizex[4].CreateWheel();
                 TireSizex[5].CreateWheel();
             }
-            // The saved radius is reduced by 0.009 on each load. For example, a saved 0.35 becomes
-            // 0.341.
+            // The collider is 0.009 smaller than the saved tyre radius. For example, a saved 0.35
+            // becomes 0.341.
             WheelsColliders[0].GetComponent<WheelCollider>().radius = FrontRearWheelCollider.x - 0.009f;
 			WheelsColliders[1].GetComponent<WheelCollider>().radius = FrontRearWheelCollider.x - 0.009f;
 			WheelsColliders[2].GetComponent<WheelCollider>().radius = FrontRearWheelCollider.y - 0.009f;

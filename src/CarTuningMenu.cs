@@ -68,6 +68,7 @@ public class CarTuningMenu : MonoBehaviour
     {
         CarHandlingSave.CarTuningDeleteKey(keyx);
         TuneButtons.Clear();
+        CurrentTune = null;
         LoadHandling();
         if ( CurrentTune !=null)
         {
@@ -75,7 +76,7 @@ public class CarTuningMenu : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.GetString("TuningKey", "0");
+            PlayerPrefs.SetString("TuningKey", "0");
         }
         
     }
@@ -124,7 +125,7 @@ public void SetActionButton(Button button, int value)
         }
         else
         {
-            PlayerPrefs.GetString("TuningKey", "0");
+            PlayerPrefs.SetString("TuningKey", "0");
         }
     }
 

@@ -187,6 +187,7 @@ public class CharacterCustomize : MonoBehaviour {
 		// garment stay active.
 		CharacterMesh.SetBlendShapeWeight(10, 0);
         CharacterMesh.SetBlendShapeWeight(11, 0);
+        CharacterMesh.SetBlendShapeWeight(1, 0);
         if (SceneManager.GetActiveScene().name == "1_gameUi")
         {
             colorUi.SetActive(false);

@@ -142,14 +142,15 @@ public class CharacterManager : MonoBehaviour
             RaycastHit hit;
             float angle;
             // The probe ray starts one unit above the character's feet and runs along its forward
-            // axis, with no length limit. The first collider hit decides which car is entered.
+            // axis for 3 units, the reach offline entry allows. The first collider hit decides
+            // which car is entered.
             Vector3 fwd = CharacterController.transform.TransformDirection(Vector3.forward * 1f);
             Debug.DrawRay(CharacterController.transform.position + Vector3.up, fwd, Color.red);
             if (GetComponent<RCCCarControllerV2>().IsMinex)
             {
                 if (!InCar)
                 {
-                    if (Physics.Raycast(CharacterController.transform.position + Vector3.up, fwd, out hit))
+                    if (Physics.Raycast(CharacterController.transform.position + Vector3.up, fwd, out hit, 3))
                     {
                         if (hit.collider.transform.root.gameObject.tag == "PlayerCar")
                         {
@@ -305,9 +306,12 @@ public class CharacterManager : MonoBehaviour
         }
         else
         {
-            RCCCarController.KillOrStartEngine();
+            // Started only if off: a second call (interior camera) must not stop it again.
+            if (!RCCCarController.engineRunning) RCCCarController.KillOrStartEngine();
             RCCCarController.canControl = true;
             interiorScript.IsMyCar = true;
+            // The driver's animator, in place of the walking one DesableForInterior set.
+            CharacterObj.GetComponent<Animator>().runtimeAnimatorController = DriverAnimations;
             // The driver is parented under this car's interior object, and the local zeroing below
             // places it at the interior origin.
             CharacterController.transform.parent = GetComponent<CarTexts>().inter.transform;
@@ -678,7 +682,7 @@ public class CharacterManager : MonoBehaviour
             EnableForInterior(CarR);
             if (IsMyCar)
             {
-                RCCCarController.KillOrStartEngine();
+                if (!RCCCarController.engineRunning) RCCCarController.KillOrStartEngine();
                 RCCCarController.canControl = true;
             }
 

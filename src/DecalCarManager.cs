@@ -26,8 +26,7 @@ public class DecalCarManager : MonoBehaviour{
 	DecalSaveLoad.DecalSaveData DecalsSerilaize = new DecalSaveLoad.DecalSaveData();
 	private List<DecalSaveLoad.Decalsserialization> DecalsList = new List<DecalSaveLoad.Decalsserialization>();
 	/// <summary>
-	/// Index into the loaded list; it is never reset, so a second LoadDecals call starts where the
-	/// first stopped.
+	/// Index into the loaded list; each LoadDecals starts it again at 0.
 	/// </summary>
 	private int count;
 	public bool IsDeBumber;
@@ -194,7 +193,11 @@ public class DecalCarManager : MonoBehaviour{
 
 
 
-		DecalsList.Clear();
+		// An earlier load without saved decals leaves the list null.
+		if (DecalsList != null) {
+			DecalsList.Clear();
+		}
+		count = 0;
 
 
 		// Online, the owner reads its own saved decals. Remote copies read the decal data carried

@@ -44,6 +44,10 @@ public class EveryPalyTesting : MonoBehaviour {
 	{
 		Everyplay.StopRecording();
 		Everyplay.PlayLastRecording();
+
+		Rec.SetActive(true);
+		StopRec.SetActive(false);
+		isRecord = false;
 	}
 
 	public void PauseRecording()

@@ -65,4 +65,10 @@ public class LeadrBoardAndArchevmentsISOAndroid : BaseIOSFeaturePreview {
 
     void OnPlayerDisconnected() {
     }
+
+    // The events are static, so a destroyed instance's handlers go with it.
+    void OnDestroy() {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+    }
 }

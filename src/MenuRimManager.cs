@@ -19,7 +19,7 @@ public class MenuRimManager : MonoBehaviour
 
     public void ChangeRim(bool next)
     {
-        if (rimsManagers == null)
+        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
             rimsManagers = WheelsManagers.Wheels[0].transform.parent.GetComponent<RimsManagers>();
@@ -29,14 +29,14 @@ public class MenuRimManager : MonoBehaviour
         // now, even after a car switch.
         rimsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>().Wheels[0].transform.parent.GetComponent<RimsManagers>();
         rimsManagers.ChangeRim(next);
-        // Uses WheelsManagers as cached earlier; it is only set here when rimsManagers was null.
+        // WheelsManagers was looked up above when it was unset or belongs to another car.
         WheelsManagers.GetDiskUpdateForMat(false);
         WheelsManagers.GetSlidUpdateForMat(false);
         WheelsManagers.RimMaterials();
     }
     public void SwapWheels()
     {
-        if (WheelsManagers == null)
+        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
 
@@ -58,7 +58,7 @@ public class MenuRimManager : MonoBehaviour
 
 
 
-        if (rimsManagers == null)
+        if (rimsManagers == null || rimsManagers.transform.root.gameObject != GetComponent<MainMenuScript>().newVehicle)
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
             rimsManagers = WheelsManagers.Wheels[0].transform.parent.GetComponent<RimsManagers>();
@@ -73,7 +73,7 @@ public class MenuRimManager : MonoBehaviour
     }
     public void ChangeDiskTexture()
     {
-        if (WheelsManagers == null)
+        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
         }
@@ -82,7 +82,7 @@ public class MenuRimManager : MonoBehaviour
     }
     public void ChangeTireTexture()
     {
-        if (WheelsManagers == null)
+        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
         }
@@ -90,7 +90,7 @@ public class MenuRimManager : MonoBehaviour
     }
     public void saveWeels()
     {
-        if (WheelsManagers == null)
+        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
         }

@@ -408,7 +408,8 @@ public class NetWearkManegar : Photon.PunBehaviour {
 	}
 
 	public IEnumerator joinPrivateRoomWaiting(){
-		yield return new WaitUntil(()=> PhotonNetwork.room.customProperties.ContainsKey("M") == true);
+		// The join completes later, or fails for a name no room has.
+		yield return new WaitUntil(()=> PhotonNetwork.inRoom && PhotonNetwork.room.customProperties.ContainsKey("M") == true);
 		if (PhotonNetwork.room.customProperties.ContainsKey ("M")) {
 			MapNumber = int.Parse (PhotonNetwork.room.customProperties ["M"].ToString ());
 			if (MapNumber == 10) {
@@ -530,7 +531,7 @@ public class NetWearkManegar : Photon.PunBehaviour {
 		{
 			x.SetActive (true);
 		}
-		int RandomPos = Random.Range (0, SpoinPoint.Length-1);
+		int RandomPos = Random.Range (0, SpoinPoint.Length);
 		if (PhotonNetwork.player.ID <= SpoinPoint.Length-1) {
 			RandomPos = PhotonNetwork.player.ID;
 			PlayerV = PhotonNetwork.Instantiate (CarRes [MyCar], SpoinPoint [RandomPos].position + Vector3.up, SpoinPoint [RandomPos].rotation, 0);

@@ -56,7 +56,7 @@ public class SmoothLookAt : MonoBehaviour {
 			else 
 			{
 				// Just lookat
-				_myTransform.rotation = Quaternion.FromToRotation(-Vector3.forward, (new Vector3(target.position.x,target.position.y,target.position.z)-_myTransform.position).normalized);  // rotation margin on the camera that looks to the CENTER
+				_myTransform.rotation = Quaternion.LookRotation((new Vector3(target.position.x,target.position.y,target.position.z)-_myTransform.position).normalized);  // rotation margin on the camera that looks to the CENTER
 				
 				float targetDist = Vector3.Distance(target.position, _myTransform.position);
 

@@ -31,7 +31,7 @@ public class UnityAdsExamplexxx : MonoBehaviour
         if (Advertisement.IsReady("rewardedVideo"))
         {
             var options = new ShowOptions {resultCallback = HandleShowResult};
-            Advertisement.Show(options);
+            Advertisement.Show("rewardedVideo", options);
           
             admobx.BannerDestroy();
         }

@@ -144,9 +144,8 @@ namespace RoadSystem
             {
                 slider.gameObject.SetActive(true);
 
-                // Maps a tilt of -45..45 degrees onto 0..1, but localEulerAngles returns 0..360,
-                // so negative tilts read as large values and clamp to 1.
-                slider.value = Mathf.Clamp(RoadBuilder.selectedBlock.transform.localEulerAngles.x + 45, 0, 90) / 90f;
+                // The block's angle back onto the slider, as UpdateAngle maps it: 11.25 gives 0.25.
+                slider.value = 0.5f - RoadBuilder.selectedBlock.angle / 45f;
             }
             else if (slider != null)
             {

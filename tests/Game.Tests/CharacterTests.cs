@@ -76,7 +76,7 @@ public class CharacterTests : GameTest
 
     static readonly Color White = new Color32(0xEC, 0xEC, 0xEC, 255), Brown = new Color32(0x80, 0x65, 0x3D, 255);
 
-    // Job 11: masks and skins wrap, colours set both garments, the saved choice comes back, a short save gives 0, online the owner's choice reaches B's copy, and each copy keeps its own blend shapes.
+    // Job 11: masks and skins wrap (skin 8's shape goes with it), colours set both garments, the saved choice comes back, a short save gives 0, online the owner's choice reaches B's copy, and each copy keeps its own blend shapes.
     [Fact]
     public void CharacterLookIsChosenSavedAndShared()
     {
@@ -84,6 +84,8 @@ public class CharacterTests : GameTest
         var car = Garage();
         var c = car.GetComponent<CharacterCustomize>();
         Assert.Equal(("Mask0(Clone)", "Skin0", false, false, White), Look(car));
+        for (int i = 0; i < 16; i++) c.NextBackSkin(i < 8);
+        Assert.Equal(0, c.CharacterMesh.GetBlendShapeWeight(1));
         c.NextBackMask(false);
         c.NextBackSkin(false);
         Host.Frame();
@@ -120,7 +122,8 @@ public class CharacterTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 12 offline: "xmx" gets out (physics on, car stopped, out-of-car buttons), back in within 3 units with the camera mode restored, not from farther.
+    // Job 12 offline: "xmx" gets out (physics on, car stopped, out-of-car buttons), back in within 3 units (engine on, driver's animator) with the
+    // interior camera mode restored, not from farther.
     [Fact]
     public void OfflineTheCharacterGetsOutAndBackIn()
     {
@@ -148,7 +151,8 @@ public class CharacterTests : GameTest
         Assert.Equal("Walk", me.transform.Find("test").GetComponent<Animator>().runtimeAnimatorController.name);
 
         Xmx();
-        Assert.True(cm.InCar && body.isKinematic && rcc.canControl && cam.activeSelf);
+        Assert.True(cm.InCar && body.isKinematic && rcc.canControl && rcc.engineRunning && cam.activeSelf);
+        Assert.Equal("Driver", me.transform.Find("test").GetComponent<Animator>().runtimeAnimatorController.name);
         Assert.Same(inter.transform, me.transform.parent);
         Assert.Equal(3, cams.cameraChangeCount);
         Assert.Same(car.transform, cams.target);
@@ -177,7 +181,8 @@ public class CharacterTests : GameTest
         return (cm, copy.GetComponent<CharacterManager>(), theirs, b);
     }
 
-    // Job 12 online: a ray hit on B's car seats us as passenger (B's copy follows), B's seated driver is posed, and leaving frees the seat.
+    // Job 12 online: a ray hit on B's car seats us as passenger (B's copy follows), B's seated driver is posed, and leaving frees the seat;
+    // a car farther than 3 units is not entered; back in our own car its engine runs, on B's copy too.
     [Fact]
     public void OnlineTheCharacterRidesInAnotherPlayersCar()
     {
@@ -204,6 +209,14 @@ public class CharacterTests : GameTest
         Assert.Null(me.parent);
         Assert.True(seats.All(s => s.IsEmpty));
         Assert.False(theirInter.activeSelf);
+
+        me.position = new Vector3(10, 0, -20);
+        Xmx();
+        Assert.False(cm.InCar);
+        me.position = new Vector3(0, 0, -4);
+        Xmx();
+        Assert.True(cm.InCar && cm.IsMyCar && copy.InCar);
+        Assert.True(cm.GetComponent<RCCCarControllerV2>().engineRunning && copy.GetComponent<RCCCarControllerV2>().engineRunning);
         Assert.Empty(Host.Exceptions);
     }
 

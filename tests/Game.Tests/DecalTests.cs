@@ -30,7 +30,8 @@ public class DecalTests : GameTest
     static (Vector3, Quaternion, Vector3, Color, int) Look(DS_DecalProjector p) =>
         (p.transform.localPosition, p.transform.localRotation, p.transform.localScale, p.vertexColor, p.uv1RectangleIndex);
 
-    // Job 8: decals placed, rotated, scaled, flipped, recoloured, re-imaged and removed in the garage are saved and restored elsewhere.
+    // Job 8: decals placed under the finger, rotated, scaled, flipped, recoloured, re-imaged and removed in the garage are saved, loaded again
+    // (nothing saved changes nothing; each load starts at the first decal) and restored elsewhere.
     [Fact]
     public void GarageDecalsAreSavedAndRestoredOnTheCar()
     {
@@ -50,13 +51,19 @@ public class DecalTests : GameTest
         decals.FlipY();
         decals.RemoveDecals(2);
         var p = updater.a_Projector[0];
-        Near(new Vector3(0, 1, -2.75f), p.transform.position);
+        Near(new Vector3(0, 1, -2.2f), p.transform.position);
         Assert.True(Quaternion.Euler(0, 90, 0) == p.transform.rotation);
         Assert.Equal((new Vector3(-2, 1, 3), new Color(0, 1, 1), 5), (p.transform.localScale, p.vertexColor, p.uv1RectangleIndex));
         Assert.Equal((new Vector3(1, 1, -1), 13), (updater.a_Projector[1].transform.localScale, updater.a_Projector[2].uv1RectangleIndex));
         Assert.Equal(0.6f, updater.GetComponent<DS_Decals>().CurrentMaterial.GetFloat("_Glossiness"));
         var saved = updater.a_Projector.Select(Look).ToArray();
+        decals.LoadDecals();
+        Assert.Equal(saved, updater.a_Projector.Select(Look));
         decals.SaveDecals();
+        decals.LoadDecals();
+        updater.ChaneDecalImage(9);
+        decals.LoadDecals();
+        Assert.Equal(saved, updater.a_Projector.Select(Look));
 
         Host.LoadScene("3_T_mapCity");
         Car.City();
@@ -72,7 +79,7 @@ public class DecalTests : GameTest
         Assert.True(road.GetComponent<EasyDecal>().Baked);
         updater = car.GetComponent<DecalCarManager>().DecalRunTime;
         Assert.Equal(saved, updater.a_Projector.Select(Look));
-        Near(new Vector3(10, 1, 2.25f), updater.a_Projector[0].transform.position);
+        Near(new Vector3(10, 1, 2.8f), updater.a_Projector[0].transform.position);
         Assert.Equal(updater.a_Projector, updater.GetComponent<DS_Decals>().ShownMesh.Projectors.Select(w => w.projector));
 
         Garage(out _);
@@ -92,7 +99,7 @@ public class DecalTests : GameTest
         decals.RotateDecals(90);
         decals.EnableMove();
         Touch(decals, 700);
-        Near(new Vector3(0.457f, 1, -2.75f), p.transform.position);
+        Near(new Vector3(0.3657f, 1, -2.2f), p.transform.position);
         Assert.True(Quaternion.Euler(0, 90, 0) == p.transform.rotation);
         decals.RotateDecals(120);
         Assert.True(Quaternion.Euler(0, 120, 0) == p.transform.rotation);
@@ -101,10 +108,10 @@ public class DecalTests : GameTest
         decals.EnableMove();
         Input.mousePosition = new Vector3(640, 360);
         Host.Frame();
-        Near(new Vector3(0.457f, 1, -2.75f), p.transform.position);
+        Near(new Vector3(0.3657f, 1, -2.2f), p.transform.position);
         decals.StopEditMode();
         Host.Frame();
-        Near(new Vector3(0, 1, -2.75f), p.transform.position);
+        Near(new Vector3(0, 1, -2.2f), p.transform.position);
         Assert.True(Quaternion.Euler(0, 120, 0) == p.transform.rotation);
 
         Input.mousePosition = new Vector3(700, 360);
@@ -114,10 +121,10 @@ public class DecalTests : GameTest
         for (int i = 0; i < 250; i++) updater.ScaleHightxmx();
         updater.StopScale();
         Host.Run(0.9f);
-        Near(new Vector3(0, 1, -2.75f), p.transform.position);
+        Near(new Vector3(0, 1, -2.2f), p.transform.position);
         Near(new Vector3(1.5f, 1, 0.5f), p.transform.localScale);
         Host.Run(0.2f);
-        Near(new Vector3(0.457f, 1, -2.75f), p.transform.position);
+        Near(new Vector3(0.3657f, 1, -2.2f), p.transform.position);
     }
 
     // Job 8, bumpers: DesableFT / DesableRT toggle the bumper with its plate and keep its code (2 off, 4 on); loading code 0 (never pressed) changes nothing.

@@ -417,7 +417,7 @@ public class MenuTests : GameTest
         Assert.True(online.enabled);
     }
 
-    [Fact] // Job 15: the follow camera settles behind and above the target looking at it; the look-at snaps beside and turns to it
+    [Fact] // Job 15: the follow camera settles behind and above the target looking at it; the look-at snaps beside and turns to it, smoothly or at once
     public void Cameras_FollowAndLookAtTheTarget()
     {
         var target = Obj("Car", false);
@@ -434,11 +434,16 @@ public class MenuTests : GameTest
         look.AddComponent<SmoothLookAt>().target = target.transform;
         look.SetActive(true);
         Near(new Vector3(14, 1, 4), look.transform.position);
+        var snap = Obj("SnapCamera", false);
+        var lookAt = snap.AddComponent<SmoothLookAt>();
+        (lookAt.target, lookAt.smooth) = (target.transform, false);
+        snap.SetActive(true);
 
         Host.Run(5);
         Near(new Vector3(0, 5, 0), follow.transform.position);
         Near(new Vector3(10, -5, 0).normalized, follow.transform.forward);
         Near(new Vector3(-4, -1, -4).normalized, look.transform.forward);
+        Near(new Vector3(-4, -1, -4).normalized, snap.transform.forward);
     }
 
     [Fact] // Job 16: GameAds loads at start and serves the scene's interstitial; banners on demand
@@ -491,7 +496,7 @@ public class MenuTests : GameTest
         Advertisement.EndShow(ShowResult.Skipped);
         ads.ShowRewardedAd();
         Advertisement.EndShow(ShowResult.Failed);
-        Assert.Equal(new[] { "Show", "Show options", "Show options", "Show options" }, Advertisement.Shown);
+        Assert.Equal(new[] { "Show", "Show rewardedVideo", "Show rewardedVideo", "Show rewardedVideo" }, Advertisement.Shown);
         Assert.Equal(new[] { "BannerDestroy", "StartInterstitialAd", "BannerDestroy", "BannerCreate", "BannerDestroy", "BannerCreate" },
             AdsAdmobUniversal.Calls);
     }

@@ -122,7 +122,7 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 13: create public ("Room N") and private rooms (no name; voice on; voice off announced), join a private room by name
+    [Fact] // Job 13: create public ("Room N") and private rooms (no name; voice on; voice off announced), join a private room by name (not there yet, then there)
     public void CreateRoomsAndVoice()
     {
         Open();
@@ -152,8 +152,9 @@ public class OnlineTests : GameTest
 
         net.joinPrivateRoom();
         Assert.True(net.NoRoomNameTest1.activeSelf);
-        PhotonNetwork.AddRoom("Secret", 4, false, new Hashtable { { "M", 4 }, { "W", 2 }, { "VC", "EN" } }, "Zed");
         net.PrivateRoomName.text = "Secret";
+        net.joinPrivateRoom(); Host.Frame();
+        PhotonNetwork.AddRoom("Secret", 4, false, new Hashtable { { "M", 4 }, { "W", 2 }, { "VC", "EN" } }, "Zed");
         net.joinPrivateRoom(); Host.Run(1.1f);
         Assert.Equal(("Secret", 2, 4, 2), (PhotonNetwork.room.name, PhotonNetwork.player.ID, net.MapNumber, net.WeatherNumber));
         Assert.NotNull(GameObject.Find("Desert_2oN(Clone)"));

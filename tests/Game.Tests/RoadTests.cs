@@ -51,7 +51,7 @@ public class RoadTests : GameTest
     static string Prefix(string road, int n) => string.Join(" | ", road.Split(" | ").Take(n));
     static void Near(Vector3 e, Vector3 a) => Assert.True((e - a).magnitude < 1e-3f, e + " != " + a);
 
-    [Fact] // Job 5: build a road (start piece, add, numbers, select, flip, angle, delete/undo/redo, camera, 50 cap)
+    [Fact] // Job 5: build a road (start piece, add, numbers, select, flip, angle (kept on reselect), delete/undo/redo, camera, 50 cap)
     public void BuildsARoad()
     {
         NewRoad();
@@ -78,6 +78,8 @@ public class RoadTests : GameTest
         Assert.True(ui.slider.gameObject.activeSelf);
         ui.slider.value = 0.25f;
         Assert.Equal(11.25f, builder.blocks[3].angle);
+        Select(4);
+        Assert.Equal((0.25f, 11.25f), (ui.slider.value, builder.blocks[3].angle));
         Near(new Vector3(-20, 1.9616f, 39.6098f), At(5));
         Host.Run(1f);
         Near(new Vector3(-10, 0, 30), builder.cam.transform.position);

@@ -42,11 +42,14 @@ public class WheelTests : GameTest
         Assert.Equal(4f, t.GetComponent<RCCCarControllerV2>().CamberValue);
     }
 
-    // Job 9: the garage's rim buttons and sliders change all/front/rear wheels and colliders; a saved set comes back on a city car.
+    // Job 9: after a car switch, the garage's rim buttons and sliders change all/front/rear wheels and colliders of the car shown; a saved set
+    // comes back on a city car, and saving and loading it again keeps the colliders' size.
     [Fact]
     public void MenuChangesTheWheelsAndASaveComesBack()
     {
         var rims = Garage();
+        Spawn();
+        rims.ChangeRim(true);
         var texts = Spawn();
         rims.SetWheelsChange(0);
         rims.ChangeRim(true);
@@ -75,6 +78,9 @@ public class WheelTests : GameTest
         texts = Spawn();
         Host.Run(1.5f);
         Wheels(texts);
+        Assert.Equal(new[] { 0.334f, 0.334f, 0.296f, 0.296f }, Radii(texts).Select(r => Mathf.Round(r * 1000) / 1000));
+        texts.serializWheelsDeta();
+        texts.DeserializWheels();
         Assert.Equal(new[] { 0.334f, 0.334f, 0.296f, 0.296f }, Radii(texts).Select(r => Mathf.Round(r * 1000) / 1000));
         Assert.Empty(Host.Exceptions);
     }

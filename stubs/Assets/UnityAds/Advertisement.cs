@@ -15,16 +15,16 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool Ready;
-        /// <summary>The ads shown, in order: "Show" without options, "Show options" with them.</summary>
+        /// <summary>The ads shown, in order: "Show" the default placement, "Show &lt;placement&gt;" a placement with options.</summary>
         public static List<string> Shown = new List<string>();
         static Action<ShowResult> showing;
 
         public static bool IsReady() => Ready;
         public static bool IsReady(string placementId) => Ready;
         public static void Show() => Shown.Add("Show");
-        public static void Show(ShowOptions showOptions)
+        public static void Show(string placementId, ShowOptions showOptions)
         {
-            Shown.Add("Show options");
+            Shown.Add("Show " + placementId);
             showing = showOptions.resultCallback;
         }
 

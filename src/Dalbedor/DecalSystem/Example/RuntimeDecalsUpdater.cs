@@ -145,9 +145,8 @@ namespace Dalbedor.DecalSystem.Example
                     // The decal follows only colliders tagged "DestroyAI". Reaching here clears
                     // isinet, so the next RotateDecals takes a new rotation base.
                     if (Physics.Raycast (ray, out hit, Mathf.Infinity) && hit.collider.gameObject.tag == "DestroyAI") {
-                        // Only x and z are scaled. A hit at (2, 1, 4) places the projector at
-                        // (2.5, 1, 5).
-                        Defult_Projector.transform.position = new Vector3 (hit.point.x * 1.25f, hit.point.y, hit.point.z * 1.25f);
+                        // The projector goes to the hit point, under the cursor.
+                        Defult_Projector.transform.position = hit.point;
                         Defult_Projector.transform.rotation = ProjectorRotationUtility.ProjectorRotation (Camera.main.transform.forward, Vector3.up) * Quaternion.AngleAxis (TempValueSecond, Vector3.up);
 
                         Debug.DrawRay (ray.origin, ray.direction * 1000f, Color.yellow);
