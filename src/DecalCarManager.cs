@@ -86,7 +86,7 @@ public class DecalCarManager : MonoBehaviour{
 
 
 		DecalObj.transform.localPosition = new Vector3(0,0,0);
-		DecalObj.transform.localRotation = new Quaternion(0,0,0,0);
+		DecalObj.transform.localRotation = Quaternion.identity;
 
 		// Decals project only onto the car body mesh, which is the first affected filter.
 		DecalObj.GetComponent<RuntimeDecalsUpdater>().m_AffectedMeshFilters[0] = GetComponent<ColorPickerTester>().CarBodyMehs.GetComponent<MeshFilter>();
@@ -140,7 +140,7 @@ public class DecalCarManager : MonoBehaviour{
 			yield return new WaitForSeconds(1f);
 
 			DecalObj.transform.localPosition = new Vector3 (0, 0, 0);
-			DecalObj.transform.localRotation = new Quaternion (0, 0, 0, 0);
+			DecalObj.transform.localRotation = Quaternion.identity;
 		}
 
 
@@ -156,19 +156,21 @@ public class DecalCarManager : MonoBehaviour{
 
 
 	/// <summary>
-	/// Applies a saved bumper code. Any value other than 2 or 4 leaves the bumper unchanged, and
-	/// the toggle flag is not updated.
+	/// Applies a saved bumper code and sets the toggle flag to match. Any value other than 2 or 4
+	/// leaves the bumper unchanged.
 	/// </summary>
 	public void LoadFrontBump (float bum)
 	{
 		
 		if (bum == 2) {
 			FT.SetActive(false);
+			des1 = false;
 
 			GetComponent<CarTexts>().FrontCarCharAR.transform.parent.transform.parent.gameObject.SetActive(false);
 
 		} else if (bum == 4) {
 			FT.SetActive(true);
+			des1 = true;
 			GetComponent<CarTexts>().FrontCarCharAR.transform.parent.transform.parent.gameObject.SetActive(true);
 		}
 	}
@@ -178,9 +180,11 @@ public class DecalCarManager : MonoBehaviour{
 	{
 		if (bum == 2) {
 			RT.SetActive(false);
+			des2 = false;
 			GetComponent<CarTexts>().rearCarCharAR.transform.parent.transform.parent.gameObject.SetActive(false);
 		} else if (bum == 4) {
 			RT.SetActive(true);
+			des2 = true;
 			GetComponent<CarTexts>().rearCarCharAR.transform.parent.transform.parent.gameObject.SetActive(true);
 		}
 

@@ -45,8 +45,13 @@ public class MenuRimManager : MonoBehaviour
         RCCCarController = GetComponent<MainMenuScript>().newVehicle.GetComponent<RCCCarControllerV2>();
 
 
-        // Each call adds another listener and never removes old ones, so repeated calls make one
-        // slider change run several times.
+        // The listeners added by an earlier call are removed first, so one slider change runs its
+        // handler once.
+        FrontWheelsSwap.onValueChanged.RemoveAllListeners();
+        WheelsWidth.onValueChanged.RemoveAllListeners();
+        RimsSize.onValueChanged.RemoveAllListeners();
+        TireSize.onValueChanged.RemoveAllListeners();
+        wheelsCamper.onValueChanged.RemoveAllListeners();
         FrontWheelsSwap.onValueChanged.AddListener(delegate (float a) { WheelsManagers.SwapWheelsFront(FrontWheelsSwap.value); });
         WheelsWidth.onValueChanged.AddListener(delegate (float a) { WheelsManagers.WheelsWidth(WheelsWidth.value); });
         RimsSize.onValueChanged.AddListener(delegate (float a) { WheelsManagers.RimsSize(RimsSize.value); });
