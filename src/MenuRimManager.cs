@@ -17,9 +17,15 @@ public class MenuRimManager : MonoBehaviour
     private CarTexts WheelsManagers;
     private RCCCarControllerV2 RCCCarController;
 
+    // True when WheelsManagers is unset or belongs to a car other than the one shown.
+    private bool WheelsManagersStale()
+    {
+        return WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle;
+    }
+
     public void ChangeRim(bool next)
     {
-        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
+        if (WheelsManagersStale())
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
             rimsManagers = WheelsManagers.Wheels[0].transform.parent.GetComponent<RimsManagers>();
@@ -36,7 +42,7 @@ public class MenuRimManager : MonoBehaviour
     }
     public void SwapWheels()
     {
-        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
+        if (WheelsManagersStale())
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
 
@@ -78,7 +84,7 @@ public class MenuRimManager : MonoBehaviour
     }
     public void ChangeDiskTexture()
     {
-        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
+        if (WheelsManagersStale())
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
         }
@@ -87,7 +93,7 @@ public class MenuRimManager : MonoBehaviour
     }
     public void ChangeTireTexture()
     {
-        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
+        if (WheelsManagersStale())
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
         }
@@ -95,7 +101,7 @@ public class MenuRimManager : MonoBehaviour
     }
     public void saveWeels()
     {
-        if (WheelsManagers == null || WheelsManagers.gameObject != GetComponent<MainMenuScript>().newVehicle)
+        if (WheelsManagersStale())
         {
             WheelsManagers = GetComponent<MainMenuScript>().newVehicle.GetComponent<CarTexts>();
         }
