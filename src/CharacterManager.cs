@@ -321,7 +321,7 @@ public class CharacterManager : MonoBehaviour
         // The Rigidbody is made kinematic, collision detection is turned off and the capsule is
         // disabled, so the seated character neither falls nor pushes the car.
         CharacterController.GetComponent<Rigidbody>().isKinematic = true;
-        CharIk.gameObject.GetComponent<Testxmxsdk>().enabled = false;
+        CharIk.gameObject.GetComponent<CharacterAnimationThirdPersonIK>().enabled = false;
         CharacterController.GetComponent<CharacterThirdPerson>().enabled = false;
 
         CharacterController.GetComponent<Rigidbody>().detectCollisions = false;
@@ -348,19 +348,19 @@ public class CharacterManager : MonoBehaviour
 
         if (SceneManager.GetActiveScene().name == "3_T_mapCity")
         {
-            CharIk.gameObject.GetComponent<Testxmxsdk>().enabled = true;
+            CharIk.gameObject.GetComponent<CharacterAnimationThirdPersonIK>().enabled = true;
             CharacterController.GetComponent<CharacterThirdPerson>().enabled = true;
             CharacterController.GetComponent<UserControlThirdPerson>().enabled = true;
         }
         else if (GetComponent<PhotonView>().isMine)
         {
-            CharIk.gameObject.GetComponent<Testxmxsdk>().enabled = true;
+            CharIk.gameObject.GetComponent<CharacterAnimationThirdPersonIK>().enabled = true;
             CharacterController.GetComponent<CharacterThirdPerson>().enabled = true;
             CharacterController.GetComponent<UserControlThirdPerson>().enabled = true;
         }
         else
         {
-            CharIk.gameObject.GetComponent<Testxmxsdk>().enabled = false;
+            CharIk.gameObject.GetComponent<CharacterAnimationThirdPersonIK>().enabled = false;
             CharacterController.GetComponent<CharacterThirdPerson>().enabled = false; ;
             CharacterController.GetComponent<UserControlThirdPerson>().enabled = false;
         }

@@ -165,7 +165,7 @@ public static class Car
         me.AddComponent<CharacterThirdPerson>();
         var test = Child(me, "test");
         test.AddComponent<FullBodyBipedIK>();
-        test.AddComponent<Testxmxsdk>();
+        test.AddComponent<CharacterAnimationThirdPersonIK>();
         test.AddComponent<Animator>();
         input.InteriorCam = Add<UltimateOrbitCamera>(me, "InteriorCam").gameObject;
         input.InteriorCam.SetActive(false);

@@ -235,7 +235,7 @@ public class CharacterTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 12, Testxmxsdk: on foot, effector offsets are added only when the character stands on a slope.
+    // Job 12, CharacterAnimationThirdPersonIK: on foot, effector offsets are added only when the character stands on a slope.
     [Fact]
     public void UpperBodyLeansOnlyOnASlope()
     {

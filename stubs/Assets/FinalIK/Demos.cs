@@ -1,5 +1,5 @@
-// Stand-in for Final IK's third-person demo components (UserControlThirdPerson, CharacterThirdPerson) and for
-// xharagsgsgs, the base of Testxmxsdk, which plays the demo's third-person animation base: holders, no motion.
+// Stand-in for Final IK's third-person demo components (UserControlThirdPerson, CharacterThirdPerson, and
+// CharacterAnimationThirdPerson, the animation base of CharacterAnimationThirdPersonIK): holders, no motion.
 using UnityEngine;
 
 namespace RootMotion.Demos
@@ -17,7 +17,7 @@ namespace RootMotion.Demos
 
     public class CharacterThirdPerson : MonoBehaviour { }
 
-    public class xharagsgsgs : MonoBehaviour
+    public class CharacterAnimationThirdPerson : MonoBehaviour
     {
         protected virtual void Start() { }
         protected virtual void LateUpdate() { }

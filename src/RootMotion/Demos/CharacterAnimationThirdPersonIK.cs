@@ -3,7 +3,7 @@ using RootMotion.FinalIK;
 
 namespace RootMotion.Demos {
 	[RequireComponent(typeof(FullBodyBipedIK))]
-	public class Testxmxsdk: xharagsgsgs {
+	public class CharacterAnimationThirdPersonIK: CharacterAnimationThirdPerson {
 
 		private FullBodyBipedIK ik;
 
