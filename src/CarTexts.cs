@@ -71,17 +71,17 @@ public class CarTexts : MonoBehaviour
 
 		//-------------------------
 		//save glass index that found in to all mat
-		MeshRenderer xx = CarDeta.CarWindwosBody.GetComponent<MeshRenderer>();
-		Material[] materials = xx.materials;
-		foreach (Material mat in xx.materials)
+		MeshRenderer windowsRenderer = CarDeta.CarWindwosBody.GetComponent<MeshRenderer>();
+		Material[] materials = windowsRenderer.materials;
+		foreach (Material mat in windowsRenderer.materials)
 		{
 			if (mat.name == "GeneralWindows (Instance)")
 			{
 				// This line writes into a copy, because the materials getter returns a new array.
 				// The change only shows once the whole array is reassigned two lines below.
-				xx.materials[MatNum] = WindowsColorInstance;
+				windowsRenderer.materials[MatNum] = WindowsColorInstance;
 				materials[MatNum] = WindowsColorInstance;
-				xx.materials = materials;
+				windowsRenderer.materials = materials;
 			}
 			else
 			{
@@ -387,9 +387,9 @@ public class CarTexts : MonoBehaviour
                 group.SetLODs(lods);
                 group.RecalculateBounds();
             }
-            foreach (WheelCollider X in GetComponent<RCCCarControllerV2>().allWheelColliders)
+            foreach (WheelCollider wheelCollider in GetComponent<RCCCarControllerV2>().allWheelColliders)
             {
-                StartCoroutine(X.gameObject.GetComponent<RCCWheelCollider>().values(WheelsType));
+                StartCoroutine(wheelCollider.gameObject.GetComponent<RCCWheelCollider>().values(WheelsType));
             }
         }
 	}
@@ -653,7 +653,7 @@ public class CarTexts : MonoBehaviour
     /// </summary>
     public void DeserializWheels()
     {
-        DecalSaveLoad.Wheelserialization WheelserializData = new DecalSaveLoad.Wheelserialization();
+        DecalSaveLoad.Wheelserialization WheelserializData;
         string PrefsDetaKey = GetComponent<ColorPickerTester>().CarName + "Wheels";
 
         // A stored string shorter than 10 characters is treated as missing and replaced with the
@@ -678,7 +678,7 @@ public class CarTexts : MonoBehaviour
 		}
 		if (WheelserializData!=null)
 		{
-			Vector2 SwapWheelsFrontRear = (Vector2)WheelserializData.SwapWheelsFrontRear;
+			Vector2 SwapWheelsFrontRear = WheelserializData.SwapWheelsFrontRear;
 			WheelsColliders[0].transform.localPosition = new Vector3(SwapWheelsFrontRear.x, WheelsColliders[0].transform.localPosition.y, WheelsColliders[0].transform.localPosition.z);
 			WheelsColliders[1].transform.localPosition = new Vector3(Mathf.Abs(SwapWheelsFrontRear.x), WheelsColliders[1].transform.localPosition.y, WheelsColliders[1].transform.localPosition.z);
 			WheelsColliders[2].transform.localPosition = new Vector3(SwapWheelsFrontRear.y, WheelsColliders[2].transform.localPosition.y, WheelsColliders[2].transform.localPosition.z);
@@ -690,7 +690,7 @@ public class CarTexts : MonoBehaviour
             }
             rCCCarController.UpdateWheels();
 
-			Vector2 FrontRearWheelWidth = (Vector2)WheelserializData.FrontRearWheelWidth;
+			Vector2 FrontRearWheelWidth = WheelserializData.FrontRearWheelWidth;
 			TireSizex[0].width = (int)FrontRearWheelWidth.x;
 			TireSizex[1].width = (int)FrontRearWheelWidth.x;
 			TireSizex[2].width = (int)FrontRearWheelWidth.y;
@@ -702,7 +702,7 @@ public class CarTexts : MonoBehaviour
             }
 
 
-			Vector2 FrontRearrimsize = (Vector2)WheelserializData.FrontRearrimsize;
+			Vector2 FrontRearrimsize = WheelserializData.FrontRearrimsize;
 			TireSizex[0].rimsize = (int)FrontRearrimsize.x;
 			TireSizex[1].rimsize = (int)FrontRearrimsize.x;
 			TireSizex[2].rimsize = (int)FrontRearrimsize.y;
@@ -714,7 +714,7 @@ public class CarTexts : MonoBehaviour
             }
 
 
-			Vector2 FrontRearprofile = (Vector2)WheelserializData.FrontRearprofile;
+			Vector2 FrontRearprofile = WheelserializData.FrontRearprofile;
 			TireSizex[0].profile = (int)FrontRearprofile.x;
 			TireSizex[1].profile = (int)FrontRearprofile.x;
 			TireSizex[2].profile = (int)FrontRearprofile.y;
@@ -737,7 +737,7 @@ public class CarTexts : MonoBehaviour
                 TireSizex[5].offsideSlider = -2;
             }
 
-            Vector2 RimNunAndCamber = (Vector2)WheelserializData.RimNunAndCamber;
+            Vector2 RimNunAndCamber = WheelserializData.RimNunAndCamber;
 			// UpdateLoadedRims acts on the side chosen by ChangeType, so the front rim is applied
 			// with 1 and then the rear rim with 2. This order must be kept.
 			rimsManagers.rimNum =(int) RimNunAndCamber.x ;
@@ -747,7 +747,7 @@ public class CarTexts : MonoBehaviour
 			rimsManagers.ChangeType = 2;
 			rimsManagers.UpdateLoadedRims();
 
-			Vector2 FrontRearWheelCollider = (Vector2)WheelserializData.FrontRearWheelCollider;
+			Vector2 FrontRearWheelCollider = WheelserializData.FrontRearWheelCollider;
 			// Rebuilds all wheels only after width, rim size, profile and rim model are set, so a
 			// single rebuild covers every change.
 			TireSizex[0].CreateWheel();
@@ -770,7 +770,7 @@ public class CarTexts : MonoBehaviour
                 WheelsColliders[4].GetComponent<WheelCollider>().radius = FrontRearWheelCollider.y - 0.009f;
                 WheelsColliders[5].GetComponent<WheelCollider>().radius = FrontRearWheelCollider.y - 0.009f;
             }
-            Vector2 WheelAndDiskTixture = (Vector2)WheelserializData.WheelAndDiskTixture;
+            Vector2 WheelAndDiskTixture = WheelserializData.WheelAndDiskTixture;
 			TireTextuerCount = (int)WheelAndDiskTixture.x;
 			DiskTextureCount = (int)WheelAndDiskTixture.y;
 			GetSlidUpdateForMat(false);
@@ -823,15 +823,15 @@ public class CarTexts : MonoBehaviour
 		{
 			SlidTire.Clear();
 			TireMaterial.mainTexture =  Resources.Load(TireTexture[TireTextuerCount]) as Texture2D;
-			foreach (TireSizeC X in TireSizex)
+			foreach (TireSizeC tire in TireSizex)
 			{
-				X.model1.GetComponent<MeshRenderer>().material = TireMaterial;
-				SlidTire.Add(X.model1.GetComponent<MeshRenderer>());
+				tire.model1.GetComponent<MeshRenderer>().material = TireMaterial;
+				SlidTire.Add(tire.model1.GetComponent<MeshRenderer>());
 			}
 		}
 		if (iSnextOrLoad == true)
         {
-			TireTextuerCount = TireTextuerCount < TireTexture.Length - 1 ? TireTextuerCount += 1 : TireTextuerCount = 0;
+			TireTextuerCount = TireTextuerCount < TireTexture.Length - 1 ? TireTextuerCount + 1 : 0;
 			TireMaterial.mainTexture =  Resources.Load(TireTexture[TireTextuerCount]) as Texture2D;
 
 		}
@@ -847,15 +847,15 @@ public class CarTexts : MonoBehaviour
 		{
 			Disks.Clear();
 			DiskMaterial.mainTexture =  Resources.Load(DisksTexture[DiskTextureCount]) as Texture2D;
-			foreach (TireSizeC X in TireSizex)
+			foreach (TireSizeC tire in TireSizex)
 			{
-				X.rim.transform.Find("Disk").GetComponent<MeshRenderer>().material = DiskMaterial;
-				Disks.Add(X.rim.transform.Find("Disk").GetComponent<MeshRenderer>());
+				tire.rim.transform.Find("Disk").GetComponent<MeshRenderer>().material = DiskMaterial;
+				Disks.Add(tire.rim.transform.Find("Disk").GetComponent<MeshRenderer>());
 			}
 		}
 		if (iSnextOrLoad == true)
 		{
-			DiskTextureCount = DiskTextureCount < DisksTexture.Length - 1 ? DiskTextureCount += 1 : DiskTextureCount = 0;
+			DiskTextureCount = DiskTextureCount < DisksTexture.Length - 1 ? DiskTextureCount + 1 : 0;
 			DiskMaterial.mainTexture =  Resources.Load(DisksTexture[DiskTextureCount]) as Texture2D;
 			print(DiskTextureCount);
 		}
@@ -876,10 +876,10 @@ public class CarTexts : MonoBehaviour
 		if (RimMesh.Count == 0  || RimMesh[0]==null ||RimMesh[3]==null)
 		{
 			RimMesh.Clear();
-			foreach (TireSizeC X in TireSizex)
+			foreach (TireSizeC tire in TireSizex)
 			{
-				X.rim.GetComponent<MeshRenderer>().material = RimMaterial;
-				RimMesh.Add(X.rim.GetComponent<MeshRenderer>());
+				tire.rim.GetComponent<MeshRenderer>().material = RimMaterial;
+				RimMesh.Add(tire.rim.GetComponent<MeshRenderer>());
 			}
 		}
 
