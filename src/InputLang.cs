@@ -8,7 +8,7 @@ public class InputLang : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Replaces any Inspector-assigned mapper with this GameObject's ControlMapper.
-		ControlMapperx = GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
+		ControlMapperx = GetComponent<ControlMapper>();
 		// An unset "Lang" key reads as 0, which keeps the default text.
 		Lang = PlayerPrefs.GetInt ("Lang");
 		if (Lang == 1) {
