@@ -76,7 +76,7 @@ public class CharacterTests : GameTest
 
     static readonly Color White = new Color32(0xEC, 0xEC, 0xEC, 255), Brown = new Color32(0x80, 0x65, 0x3D, 255);
 
-    // Job 11: masks and skins wrap (skin 8's shape goes with it), colours set both garments, the saved choice comes back, a short save gives 0, online the owner's choice reaches B's copy, and each copy keeps its own blend shapes.
+    // Masks and skins wrap (skin 8's shape goes with it), colours set both garments, the saved choice comes back, a short save gives 0, online the owner's choice reaches B's copy, and each copy keeps its own blend shapes.
     [Fact]
     public void CharacterLookIsChosenSavedAndShared()
     {
@@ -122,7 +122,7 @@ public class CharacterTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 12 offline: "xmx" gets out (physics on, car stopped, out-of-car buttons), back in within 3 units (engine on, driver's animator) with the
+    // Offline: "xmx" gets out (physics on, car stopped, out-of-car buttons), back in within 3 units (engine on, driver's animator) with the
     // interior camera mode restored, not from farther.
     [Fact]
     public void OfflineTheCharacterGetsOutAndBackIn()
@@ -181,7 +181,7 @@ public class CharacterTests : GameTest
         return (cm, copy.GetComponent<CharacterManager>(), theirs, b);
     }
 
-    // Job 12 online: a ray hit on B's car seats us as passenger (B's copy follows), B's seated driver is posed, and leaving frees the seat;
+    // Online: a ray hit on B's car seats us as passenger (B's copy follows), B's seated driver is posed, and leaving frees the seat;
     // a car farther than 3 units is not entered; back in our own car its engine runs, on B's copy too.
     [Fact]
     public void OnlineTheCharacterRidesInAnotherPlayersCar()
@@ -220,7 +220,7 @@ public class CharacterTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 12, owner leaving: the passenger of the leaving player's car gets out, and the leaving player's walking character goes.
+    // Owner leaving: the passenger of the leaving player's car gets out, and the leaving player's walking character goes.
     [Fact]
     public void WhenTheDriverLeavesThePassengerGetsOutAndTheirCharacterGoes()
     {
@@ -235,7 +235,7 @@ public class CharacterTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 12, CharacterAnimationThirdPersonIK: on foot, effector offsets are added only when the character stands on a slope.
+    // CharacterAnimationThirdPersonIK: on foot, effector offsets are added only when the character stands on a slope.
     [Fact]
     public void UpperBodyLeansOnlyOnASlope()
     {

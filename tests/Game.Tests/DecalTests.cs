@@ -30,7 +30,7 @@ public class DecalTests : GameTest
     static (Vector3, Quaternion, Vector3, Color, int) Look(DS_DecalProjector p) =>
         (p.transform.localPosition, p.transform.localRotation, p.transform.localScale, p.vertexColor, p.uv1RectangleIndex);
 
-    // Job 8: decals placed under the finger, rotated, scaled, flipped, recoloured, re-imaged and removed in the garage are saved, loaded again
+    // Decals placed under the finger, rotated, scaled, flipped, recoloured, re-imaged and removed in the garage are saved, loaded again
     // (nothing saved changes nothing; each load starts at the first decal) and restored elsewhere.
     [Fact]
     public void GarageDecalsAreSavedAndRestoredOnTheCar()
@@ -88,7 +88,7 @@ public class DecalTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 8, modes: a turned decal keeps its turn while moved; edit and scale modes hold it still; StopScale frees it after a second.
+    // Modes: a turned decal keeps its turn while moved; edit and scale modes hold it still; StopScale frees it after a second.
     [Fact]
     public void ModesHandTheDecalBetweenFingerAndControls()
     {
@@ -127,7 +127,7 @@ public class DecalTests : GameTest
         Near(new Vector3(0.3657f, 1, -2.2f), p.transform.position);
     }
 
-    // Job 8, bumpers: DesableFT / DesableRT toggle the bumper with its plate and keep its code (2 off, 4 on); loading code 0 (never pressed) changes nothing.
+    // Bumpers: DesableFT / DesableRT toggle the bumper with its plate and keep its code (2 off, 4 on); loading code 0 (never pressed) changes nothing.
     [Fact]
     public void BumpersToggleWithTheirPlatesAndKeepTheirCode()
     {
@@ -144,7 +144,7 @@ public class DecalTests : GameTest
         Assert.Equal((false, false, false, false), (decals.FT.activeSelf, front.activeSelf, decals.RT.activeSelf, rear.activeSelf));
     }
 
-    // Job 8, removal: a removed decal stays in the mesh as index 13; selecting it again gives a fresh sticker (0), others keep theirs.
+    // Removal: a removed decal stays in the mesh as index 13; selecting it again gives a fresh sticker (0), others keep theirs.
     [Fact]
     public void SelectingARemovedDecalClearsIt()
     {

@@ -115,7 +115,7 @@ public class MenuTests : GameTest
         return Object.FindObjectOfType<OptionsMenu>();
     }
 
-    [Fact] // Job 1: language choice shows the English texts, sprites and mapper language once the scene reloads
+    [Fact] // Language choice shows the English texts, sprites and mapper language once the scene reloads
     public void Language_ChoiceRebuildsTheSceneInEnglish()
     {
         var font = new Font();
@@ -180,7 +180,7 @@ public class MenuTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 2: the first launch stores arrows as the control once and plays the logo; the video button's modes
+    [Fact] // The first launch stores arrows as the control once and plays the logo; the video button's modes
     public void Splash_FirstLaunchSetsArrowsOnceAndPlaysTheMovies()
     {
         Host.SceneBuilders["00_Lang"] = () =>
@@ -207,7 +207,7 @@ public class MenuTests : GameTest
         Assert.Equal(4, Handheld.PlayedMovies.Count);
     }
 
-    [Fact] // Job 3: volumes, vibrate, control panels, quality with decal detail and glossiness, message; all restored at load
+    [Fact] // Volumes, vibrate, control panels, quality with decal detail and glossiness, message; all restored at load
     public void Options_ChoicesAreAppliedSavedAndRestoredAtLoad()
     {
         var m = LoadMenu("1_gameUi");
@@ -256,7 +256,7 @@ public class MenuTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 3: opening pauses (not online) and hides the HUD, closing resumes; info panels by language; slow motion; HUD buttons
+    [Fact] // Opening pauses (not online) and hides the HUD, closing resumes; info panels by language; slow motion; HUD buttons
     public void Options_OpenCloseInfoSlowMotionAndHud()
     {
         var m = LoadMenu("1_gameUi");
@@ -298,7 +298,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, Time.timeScale);
     }
 
-    [Theory] // Job 3: control modes 1 to 4 set the car's controller, the character's input and camera, and the sticks or pedals
+    [Theory] // Control modes 1 to 4 set the car's controller, the character's input and camera, and the sticks or pedals
     [InlineData("3_T_mapCity")]
     [InlineData("Online")]
     public void Options_ControlModesSetCarAndCharacter(string scene)
@@ -341,7 +341,7 @@ public class MenuTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 3: shadows in the city map: the toggle saves and sets the weather's day shadows, shown and restored at quality 5
+    [Fact] // Shadows in the city map: the toggle saves and sets the weather's day shadows, shown and restored at quality 5
     public void Options_ShadowsInTheCityMap()
     {
         PlayerPrefs.SetInt("shadowsLightning", 1);
@@ -361,7 +361,7 @@ public class MenuTests : GameTest
         Assert.False(m.ShadowEnabeler.isOn);
     }
 
-    [Fact] // Job 4: level, tuning mode, traffic, frame rate and the optimiser effect (offline, online, never in 00_Lang)
+    [Fact] // Level, tuning mode, traffic, frame rate and the optimiser effect (offline, online, never in 00_Lang)
     public void LevelAndModeChoices()
     {
         Obj("Levels").AddComponent<SelectLevel>().SelectYourLevel(3);
@@ -417,7 +417,7 @@ public class MenuTests : GameTest
         Assert.True(online.enabled);
     }
 
-    [Fact] // Job 15: the follow camera settles behind and above the target looking at it; the look-at snaps beside and turns to it, smoothly or at once
+    [Fact] // The follow camera settles behind and above the target looking at it; the look-at snaps beside and turns to it, smoothly or at once
     public void Cameras_FollowAndLookAtTheTarget()
     {
         var target = Obj("Car", false);
@@ -446,7 +446,7 @@ public class MenuTests : GameTest
         Near(new Vector3(-4, -1, -4).normalized, snap.transform.forward);
     }
 
-    [Fact] // Job 16: GameAds loads at start and serves the scene's interstitial; banners on demand
+    [Fact] // GameAds loads at start and serves the scene's interstitial; banners on demand
     public void Ads_GameAdsServeByScene()
     {
         GameAds Ads(bool banner)
@@ -479,7 +479,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, AdsOgury.Served);
     }
 
-    [Fact] // Job 16: Unity Ads show only when ready; a rewarded video's result gives an interstitial or the banner back
+    [Fact] // Unity Ads show only when ready; a rewarded video's result gives an interstitial or the banner back
     public void Ads_RewardedVideoResults()
     {
         var ads = Obj("UnityAds").AddComponent<UnityAdsExamplexxx>();
@@ -501,7 +501,7 @@ public class MenuTests : GameTest
             AdsAdmobUniversal.Calls);
     }
 
-    [Fact] // Job 17: sharing the score, the links, and both screenshots (interface swapped for the capture, then back)
+    [Fact] // Sharing the score, the links, and both screenshots (interface swapped for the capture, then back)
     public void Share_ScoreLinksAndScreenshots()
     {
         PlayerPrefs.SetInt("BestScore", 120);
@@ -552,7 +552,7 @@ public class MenuTests : GameTest
         Assert.Equal("BannerCreate", AdsAdmobUniversal.Calls.Last());
     }
 
-    [Fact] // Job 18: after three seconds the service connects; once the player signs in the best score goes up and the name is kept
+    [Fact] // After three seconds the service connects; once the player signs in the best score goes up and the name is kept
     public void Leaderboard_SubmitsTheBestScoreOnceConnected()
     {
         PlayerPrefs.SetInt("BestScore", 250);
@@ -573,7 +573,7 @@ public class MenuTests : GameTest
             UM_GameServiceManager.Calls.Skip(2));
     }
 
-    [Fact] // Job 18: a player already signed in when the script connects gets the score submitted at once
+    [Fact] // A player already signed in when the script connects gets the score submitted at once
     public void Leaderboard_AlreadySignedInSubmitsAtStart()
     {
         PlayerPrefs.SetInt("BestScore", 70);
@@ -585,7 +585,7 @@ public class MenuTests : GameTest
         Assert.Equal("Sara", PlayerPrefs.GetString("playerName"));
     }
 
-    [Fact] // Job 19: one button starts and stops recording, stopping plays the clip back; pause, resume, end
+    [Fact] // One button starts and stops recording, stopping plays the clip back; pause, resume, end
     public void Recording_ToggleButtonAndControls()
     {
         var rec = Obj("Recorder").AddComponent<EveryPalyTesting>();
@@ -604,7 +604,7 @@ public class MenuTests : GameTest
             Everyplay.Calls);
     }
 
-    [Fact] // Job 20: typed Arabic is shown joined and in display order, numbers and Latin words in reading order; other text as typed
+    [Fact] // Typed Arabic is shown joined and in display order, numbers and Latin words in reading order; other text as typed
     public void ArabicInput_ShownShaped()
     {
         var field = Obj("Field").AddComponent<InputField>();
@@ -626,7 +626,7 @@ public class MenuTests : GameTest
         Assert.Equal("ﻲﻠﻋ Ali", online.PlayerNameText.text);
     }
 
-    [Fact] // Job 21: scene helpers: stop sign flag, direct children counted, canvas pushed back, 501 list items, two-key lookups
+    [Fact] // Scene helpers: stop sign flag, direct children counted, canvas pushed back, 501 list items, two-key lookups
     public void SceneHelpers()
     {
         var coll = Obj("Coll").AddComponent<DesableColl>();

@@ -76,7 +76,7 @@ public class OnlineTests : GameTest
     static GameObject Sky(GameObject net) { var go = UI("UniStorm", null, false); go.AddComponent<UniStormMobileWeatherSystem_C>(); go.AddComponent<UnistormScript>().Netx = net; return go; }
     static (float, float, int) Sky() { var c = Object.FindObjectOfType<UniStormMobileWeatherSystem_C>(); return (c.startTimeHour, c.atmosphereThickness, c.weatherForecaster); }
 
-    [Fact] // Job 13: connect, list and search rooms, join from an item: map, spawn, announce, lobby gone, others' name tags, lobby list refresh, leave
+    [Fact] // Connect, list and search rooms, join from an item: map, spawn, announce, lobby gone, others' name tags, lobby list refresh, leave
     public void JoinFromTheList()
     {
         GameObject announced = null;
@@ -122,7 +122,7 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 13: create public ("Room N") and private rooms (no name; voice on; voice off announced), join a private room by name (not there yet, then there)
+    [Fact] // Create public ("Room N") and private rooms (no name; voice on; voice off announced), join a private room by name (not there yet, then there)
     public void CreateRoomsAndVoice()
     {
         Open();
@@ -164,7 +164,7 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 13: a private drag race (map 8): hidden room, lobby list refreshes until the start signal, finish order winner first, kick everyone
+    [Fact] // A private drag race (map 8): hidden room, lobby list refreshes until the start signal, finish order winner first, kick everyone
     public void DragRaceStartFinishAndKick()
     {
         Open();
@@ -195,7 +195,7 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 13: the owner's saved paint, plates, decals, wheels and tuning show on the copy another player's client holds
+    [Fact] // The owner's saved paint, plates, decals, wheels and tuning show on the copy another player's client holds
     public void OtherPlayersSeeTheOwnersLook()
     {
         var colors = new SaveMyGameData.ColorSaveData();
@@ -240,7 +240,7 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 13: the players already in a room see the joiner's saved paint and plates on the joiner's car
+    [Fact] // The players already in a room see the joiner's saved paint and plates on the joiner's car
     public void PlayersAlreadyThereSeeTheJoinersLook()
     {
         new SaveMyGameData.ColorSaveData().saveColore(Car.Name, new Color(0.2f, 0.4f, 0.6f), 0, 0.5f, 0.7f, Color.white, 0.5f, 0.35f, 0.15f, 1, 0, 4, 4);
@@ -259,7 +259,7 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 13, map 10: player 1 shares its saved road "MapLoad" as "CM"; a player joining from the list builds the same road from "CM"
+    [Fact] // Map 10: player 1 shares its saved road "MapLoad" as "CM"; a player joining from the list builds the same road from "CM"
     public void CustomRoadTravelsAsCM()
     {
         new BlockSerialize().SaveMap("Loop", new List<SerializeMap> { new("Start_Road-block", 0, false), new("Straight", 0, false),
@@ -286,7 +286,7 @@ public class OnlineTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 14: SetCloud codes 1-4; the room owner applies its own choice, a joining player the owner's "W"; offline the last choice; GetWeather's names
+    [Fact] // SetCloud codes 1-4; the room owner applies its own choice, a joining player the owner's "W"; offline the last choice; GetWeather's names
     public void WeatherFollowsTheOwner()
     {
         Open();

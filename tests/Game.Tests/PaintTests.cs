@@ -39,7 +39,7 @@ public class PaintTests : GameTest
         Rgb(new Color(0, 1, 1), Mat(paint.CarWindwosBody, 1).color);
     }
 
-    // Job 7: picker colours reach the car; SaveCarColor, SaveText and the wheels save (glass) restore the look on a fresh car.
+    // Picker colours reach the car; SaveCarColor, SaveText and the wheels save (glass) restore the look on a fresh car.
     [Fact]
     public void PickersPaintTheCarAndASavedLookComesBack()
     {
@@ -84,7 +84,7 @@ public class PaintTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 7, zero-suspension rule: a zero axle saves 0.25 for both, and a saved zero axle loads 0.25 on all four wheels.
+    // Zero-suspension rule: a zero axle saves 0.25 for both, and a saved zero axle loads 0.25 on all four wheels.
     [Fact]
     public void ZeroSuspensionCountsAsUnset()
     {
@@ -99,7 +99,7 @@ public class PaintTests : GameTest
         Assert.Equal(new[] { 0.25f, 0.25f, 0.25f, 0.25f }, Suspensions(car));
     }
 
-    // Job 7, no save: the garage shows the default suspension, a white rim and rim 0.
+    // No save: the garage shows the default suspension, a white rim and rim 0.
     [Fact]
     public void WithoutASaveTheGarageShowsDefaults()
     {

@@ -51,7 +51,7 @@ public class RoadTests : GameTest
     static string Prefix(string road, int n) => string.Join(" | ", road.Split(" | ").Take(n));
     static void Near(Vector3 e, Vector3 a) => Assert.True((e - a).magnitude < 1e-3f, e + " != " + a);
 
-    [Fact] // Job 5: build a road (start piece, add, numbers, select, flip, angle (kept on reselect), delete/undo/redo, camera, 50 cap)
+    [Fact] // Build a road (start piece, add, numbers, select, flip, angle (kept on reselect), delete/undo/redo, camera, 50 cap)
     public void BuildsARoad()
     {
         NewRoad();
@@ -101,7 +101,7 @@ public class RoadTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact] // Job 6: saved maps: save twice, list, edit, play, delete, new road
+    [Fact] // Saved maps: save twice, list, edit, play, delete, new road
     public void SavedMapsPlayEditDelete()
     {
         Open("Levels");

@@ -73,7 +73,7 @@ public class TuningTests : GameTest
         Assert.Equal((7 * scale, 8 * scale, 11 * scale), (rcc.DriftPwoer, rcc.engineTorque, rcc.antiRoll));
     }
 
-    // Job 10: sliders tune the garage car; tunings saved under names are listed; picking one makes the next car load it; deleting removes it.
+    // Sliders tune the garage car; tunings saved under names are listed; picking one makes the next car load it; deleting removes it.
     [Fact]
     public void SavedTuningsAreListedChosenLoadedAndDeleted()
     {

@@ -42,7 +42,7 @@ public class WheelTests : GameTest
         Assert.Equal(4f, t.GetComponent<RCCCarControllerV2>().CamberValue);
     }
 
-    // Job 9: after a car switch, the garage's rim buttons and sliders change all/front/rear wheels and colliders of the car shown; a saved set
+    // After a car switch, the garage's rim buttons and sliders change all/front/rear wheels and colliders of the car shown; a saved set
     // comes back on a city car, and saving and loading it again keeps the colliders' size.
     [Fact]
     public void MenuChangesTheWheelsAndASaveComesBack()
@@ -85,7 +85,7 @@ public class WheelTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    // Job 9, police default: a police car keeps its own saved wheels when the other police car has none; one with none gets DwheelDeta.
+    // Police default: a police car keeps its own saved wheels when the other police car has none; one with none gets DwheelDeta.
     [Fact]
     public void APoliceCarKeepsItsOwnSavedWheels()
     {
