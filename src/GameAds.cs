@@ -9,26 +9,26 @@ using UnityEngine.SceneManagement;
 public class GameAds : MonoBehaviour
 {
 
-    AdsAdmobUniversal admobx = new AdsAdmobUniversal();
+    AdsAdmobUniversal admobAds = new AdsAdmobUniversal();
     public AdsOgury adsOgury;
     public bool ShowBannerOnStart;
     public GameObject ShowOffer;
     void Awake()
     {
 
-        admobx.Init();
+        admobAds.Init();
 
     }
 
     public void Start()
     {
-        admobx.Init();
-        admobx.StartInterstitialAd();
-        admobx.LoadInterstitialAd();
+        admobAds.Init();
+        admobAds.StartInterstitialAd();
+        admobAds.LoadInterstitialAd();
 
         if(ShowBannerOnStart == true)
         {
-            admobx.BannerCreate();
+            admobAds.BannerCreate();
         }
     }
 
@@ -42,7 +42,7 @@ public class GameAds : MonoBehaviour
         }
         else
         {
-            admobx.ShowInterstitialAd();
+            admobAds.ShowInterstitialAd();
         }
 
     }
@@ -52,15 +52,15 @@ public class GameAds : MonoBehaviour
     /// </summary>
     public void ShowInterAltirnative()
     {
-        admobx.ShowInterstitialAd();
+        admobAds.ShowInterstitialAd();
     }
     public void ShowBanner()
     {
-        admobx.BannerCreate();
+        admobAds.BannerCreate();
     }
     public void HideBanner()
     {
-        admobx.BannerDestroy();
+        admobAds.BannerDestroy();
     }
 
 }

@@ -8,7 +8,7 @@ public class UnityAdsExamplexxx : MonoBehaviour
     [SerializeField] private bool enableTestMode;
     [SerializeField] private string androidGameId = "YOUR_ANDROID_GAME_ID";
     [SerializeField] private string iosGameId = "YOUR_IOS_GAME_ID";
-    AdsAdmobUniversal admobx = new AdsAdmobUniversal();
+    AdsAdmobUniversal admobAds = new AdsAdmobUniversal();
 
     
     /// <summary>
@@ -33,7 +33,7 @@ public class UnityAdsExamplexxx : MonoBehaviour
             var options = new ShowOptions {resultCallback = HandleShowResult};
             Advertisement.Show("rewardedVideo", options);
           
-            admobx.BannerDestroy();
+            admobAds.BannerDestroy();
         }
     }
 
@@ -44,17 +44,17 @@ public class UnityAdsExamplexxx : MonoBehaviour
         {
             case ShowResult.Finished:
                 Debug.Log("The ad was successfully shown.");
-                admobx.StartInterstitialAd();
+                admobAds.StartInterstitialAd();
 
                 break;
             case ShowResult.Skipped:
                
                 Debug.Log("The ad was skipped before reaching the end.");
-                admobx.BannerCreate();
+                admobAds.BannerCreate();
                 break;
             case ShowResult.Failed:
                 Debug.LogError("The ad failed to be shown.");
-                admobx.BannerCreate();
+                admobAds.BannerCreate();
                 break;
         }
     }
