@@ -6,9 +6,9 @@ public class ArchevmentsOnlinexmx : MonoBehaviour
     {
         LeadrBoardAndArchevmentsISOAndroid.UnlockArchevments(ArtchevmentName);
     }
-    public static void UnLockArchevmentsIos(string TEST_ACHIEVEMENT_1_ID, int Money)
+    public static void UnLockArchevmentsIos(string ArtchevmentName, int Money)
     {
-        LeadrBoardAndArchevmentsISOAndroid.UnlockArchevments(TEST_ACHIEVEMENT_1_ID);
+        LeadrBoardAndArchevmentsISOAndroid.UnlockArchevments(ArtchevmentName);
     }
 
 }
