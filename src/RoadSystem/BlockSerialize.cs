@@ -12,23 +12,23 @@ namespace RoadSystem
             // yields keys "Loop0" and "Loop1".
             int key = PlayerPrefs.GetInt("D_Key", 0);
 
-            Dictionary<string, List<SerializeMap>> testmap = new Dictionary<string, List<SerializeMap>>();
+            Dictionary<string, List<SerializeMap>> savedMaps = new Dictionary<string, List<SerializeMap>>();
             // With a count of zero nothing is stored yet, so an empty dictionary is used instead
             // of parsing the stored string.
             if (key != 0)
             {
-                testmap.Clear();
-                testmap = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
+                savedMaps.Clear();
+                savedMaps = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
             }
             // Add throws on an existing key, so the stored map and counter stay as they were if a
             // suffixed name repeats.
-            testmap.Add(mName + key.ToString(), map);
+            savedMaps.Add(mName + key.ToString(), map);
             // The counter is written only after the map, so both change together on success.
             key++;
-            string testj = Newtonsoft.Json.JsonConvert.SerializeObject(testmap);
-            PlayerPrefs.SetString("Testmapx", testj);
+            string savedJson = Newtonsoft.Json.JsonConvert.SerializeObject(savedMaps);
+            PlayerPrefs.SetString("Testmapx", savedJson);
             PlayerPrefs.SetInt("D_Key", key);
-            foreach (KeyValuePair<string, List<SerializeMap>> entry in testmap)
+            foreach (KeyValuePair<string, List<SerializeMap>> entry in savedMaps)
             {
                 Debug.Log(entry.Key + "    " + entry.Value);
             }
@@ -45,29 +45,27 @@ namespace RoadSystem
         }
 
 
-        public List<SerializeMap> LoadMapOnline(string key)
+        public List<SerializeMap> LoadMapOnline(string mapJson)
         {
            
-            List<SerializeMap> receivedMap = Newtonsoft.Json.JsonConvert.DeserializeObject<List<SerializeMap>>(key);
+            List<SerializeMap> receivedMap = Newtonsoft.Json.JsonConvert.DeserializeObject<List<SerializeMap>>(mapJson);
             return receivedMap;
         }
 
         public List<SerializeMap> LoadMap(string MapNum)
         {
-            Dictionary<string, List<SerializeMap>> testmap = new Dictionary<string, List<SerializeMap>>();
-            testmap = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
+            Dictionary<string, List<SerializeMap>> savedMaps = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
 
             // The key must be the full stored name including its numeric suffix; an unknown key
             // throws KeyNotFoundException.
-            return testmap[MapNum];
+            return savedMaps[MapNum];
 
         }
         public List<SerializeMap> LoadMapForSend(string MapNum)
         {
-            Dictionary<string, List<SerializeMap>> testmap = new Dictionary<string, List<SerializeMap>>();
-            testmap = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
+            Dictionary<string, List<SerializeMap>> savedMaps = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, List<SerializeMap>>>(PlayerPrefs.GetString("Testmapx"));
 
-            return testmap[MapNum];
+            return savedMaps[MapNum];
 
         }
 
