@@ -37,18 +37,18 @@ namespace RoadSystem
                     RoadUndo.redoActions.Clear();
                     RoadUndo.redoObjects.Clear();
                     slider.gameObject.SetActive(false);
-                    string xname = PlayerPrefs.GetString("MapToEdit");
+                    string mapKey = PlayerPrefs.GetString("MapToEdit");
 
-                    EditMap(xname);
+                    EditMap(mapKey);
                 }
 
                 else if (PlayerPrefs.GetString("MapLoad") != "0")
                 {
                     if (PlayerPrefs.GetInt("TrafficType") == 15)
                     {
-                        string xname = PlayerPrefs.GetString("MapLoad");
+                        string mapKey = PlayerPrefs.GetString("MapLoad");
 
-                        Load(xname);
+                        Load(mapKey);
                     }
                 }
 
@@ -84,15 +84,15 @@ namespace RoadSystem
             // Room custom properties are not available until the room is joined.
             yield return new WaitUntil(() => PhotonNetwork.inRoom == true);
 
-            string xname = "x";
+            string mapKey = "x";
             // Only the player with ID 1 sends a real map name; the others pass a dummy name and
             // just wait for the shared map.
             if (PhotonNetwork.player.ID == 1)
             {
-                xname = PlayerPrefs.GetString("MapLoad");
+                mapKey = PlayerPrefs.GetString("MapLoad");
 
             }
-            LoadOnline(xname);
+            LoadOnline(mapKey);
         }
         public void AddBlock(string sourceName)
         {
@@ -116,7 +116,7 @@ namespace RoadSystem
         public void MakeButton(Block b)
         {
             // Add it into the scene
-            GameObject o = (GameObject)Instantiate(blockButton);
+            GameObject o = Instantiate(blockButton);
             o.transform.SetParent(scrollView, false);
 
             BlockRef br = o.GetComponent<BlockRef>();
