@@ -59,7 +59,7 @@ namespace RoadSystem
                     float lastDistance = Vector2.Distance(lastMousePos, Input.mousePosition);
                     // Rotation grows with the square of the drag length per frame: a 10 pixel move
                     // gives a step of about 100 times deltaTime.
-                    Vector3 euler = ((Vector3)Input.mousePosition - new Vector3(lastMousePos.x, lastMousePos.y, 0)) * lastDistance * Time.deltaTime;
+                    Vector3 euler = (Input.mousePosition - new Vector3(lastMousePos.x, lastMousePos.y, 0)) * lastDistance * Time.deltaTime;
                     transform.Rotate(-euler.y, euler.x, 0);
                     // Roll is zeroed so the view never tilts sideways.
                     transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 0);
