@@ -240,17 +240,16 @@ namespace RoadSystem
                 bs = new BlockSerialize();
             }
             List<SerializeMap> map = bs.LoadMap(mapNum);
-            List<Block> mapx = new List<Block>();
-            foreach (SerializeMap Mj in map)
+            foreach (SerializeMap piece in map)
             {
-                var blockPrefab = Resources.Load<GameObject>("Road/" + Mj.BlockName);
+                var blockPrefab = Resources.Load<GameObject>("Road/" + piece.BlockName);
                 GameObject blockObject = GameObject.Instantiate(blockPrefab);
                 // Named as the prefab, as AddBlock names its pieces, so saving the edited road stores the prefab name.
-                blockObject.name = Mj.BlockName;
+                blockObject.name = piece.BlockName;
 
                 Block b = blockObject.GetComponent<Block>();
-                b.angle = Mj.Angle;
-                b.flipped = Mj.flipped;
+                b.angle = piece.Angle;
+                b.flipped = piece.flipped;
                 if (b.flipped == true)
                 {
                     // Flip is applied before Generate so end positions reflect the mirrored piece.
@@ -270,15 +269,14 @@ namespace RoadSystem
                 bs = new BlockSerialize();
             }
             List<SerializeMap> map = bs.LoadMap(mapNum);
-            List<Block> mapx = new List<Block>();
-            foreach (SerializeMap Mj in map)
+            foreach (SerializeMap piece in map)
             {
-                var blockPrefab = Resources.Load<GameObject>("Road/" + Mj.BlockName);
+                var blockPrefab = Resources.Load<GameObject>("Road/" + piece.BlockName);
                 GameObject blockObject = GameObject.Instantiate(blockPrefab);
 
                 Block b = blockObject.GetComponent<Block>();
-                b.angle = Mj.Angle;
-                b.flipped = Mj.flipped;
+                b.angle = piece.Angle;
+                b.flipped = piece.flipped;
                 if (b.flipped == true)
                 {
                     b.FlipBlock();
@@ -311,30 +309,29 @@ namespace RoadSystem
         }
         public System.Collections.IEnumerator OtherPlayerMap()
         {
-            string map_sx = string.Empty;
+            string mapJson = string.Empty;
             // Waits until the map property arrives, which can be after joining for non-sending
             // players.
             yield return new WaitUntil(() => PhotonNetwork.room.customProperties.ContainsKey("CM") == true);
             if (PhotonNetwork.room.customProperties.ContainsKey("CM"))
             {
-              map_sx = (string)PhotonNetwork.room.customProperties["CM"];
+              mapJson = (string)PhotonNetwork.room.customProperties["CM"];
             }
             Debug.Log("mxmxmxm     ,xmxmxmxmxmxmxmxmxmaskdgsahjh");
             if (bs == null)
             {
                 bs = new BlockSerialize();
             }
-        Debug.Log(map_sx);
-            List<SerializeMap> ms = bs.LoadMapOnline(map_sx);
-            List<Block> bloks = new List<Block>();
-            foreach (SerializeMap Mj in ms)
+        Debug.Log(mapJson);
+            List<SerializeMap> map = bs.LoadMapOnline(mapJson);
+            foreach (SerializeMap piece in map)
             {
-                var blockPrefab = Resources.Load<GameObject>("Road/" + Mj.BlockName);
+                var blockPrefab = Resources.Load<GameObject>("Road/" + piece.BlockName);
                 GameObject blockObject = GameObject.Instantiate(blockPrefab);
 
                 Block b = blockObject.GetComponent<Block>();
-                b.angle = Mj.Angle;
-                b.flipped = Mj.flipped;
+                b.angle = piece.Angle;
+                b.flipped = piece.flipped;
                 if (b.flipped == true)
                 {
                     b.FlipBlock();
