@@ -140,7 +140,6 @@ public class CharacterManager : MonoBehaviour
         if (SceneManager.GetActiveScene().name == "Online")
         {
             RaycastHit hit;
-            float angle;
             // The probe ray starts one unit above the character's feet and runs along its forward
             // axis for 3 units, the reach offline entry allows. The first collider hit decides
             // which car is entered.
@@ -407,7 +406,6 @@ public class CharacterManager : MonoBehaviour
     public int EnterExitRPC(int idx)
     {
         RaycastHit hit;
-        float angle;
         Vector3 fwd = CharacterController.transform.TransformDirection(Vector3.forward * 1f);
         Debug.DrawRay(CharacterController.transform.position + Vector3.up, fwd, Color.red);
         Dest = Vector3.Distance(CharacterObj.transform.position, transform.position);
