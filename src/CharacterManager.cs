@@ -107,12 +107,12 @@ public class CharacterManager : MonoBehaviour
         yield return new WaitForSeconds(3);
         if (SceneManager.GetActiveScene().name == "Online" && GetComponent<RCCCarControllerV2>().IsMinex)
         {
-            int x = EnterExitRPC(PhotonNetwork.player.ID);
-            if (x != -1)
+            int viewId = EnterExitRPC(PhotonNetwork.player.ID);
+            if (viewId != -1)
             {
-                GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, x);
+                GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, viewId);
             }
-            print(x);
+            print(viewId);
         }
     }
 
@@ -155,30 +155,30 @@ public class CharacterManager : MonoBehaviour
                         {
                             if (hit.collider.transform.root.gameObject.GetComponent<PhotonView>().isMine)
                             {
-                                int x = EnterExitRPC(PhotonNetwork.player.ID);
-                                if (x != -1)
+                                int viewId = EnterExitRPC(PhotonNetwork.player.ID);
+                                if (viewId != -1)
                                 {
-                                    GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, x);
+                                    GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, viewId);
                                 }
-                                print(x);
+                                print(viewId);
                             }
                             else
                             {
                                 // A car owned by another player is entered only if at least one
                                 // seat in its InteriorScript reports IsEmpty. The break stops a
                                 // second entry on the same press.
-                                InteriorScript temp = hit.collider.transform.root.gameObject.GetComponent<CharacterManager>().interiorScript;
+                                InteriorScript carInterior = hit.collider.transform.root.gameObject.GetComponent<CharacterManager>().interiorScript;
 
-                                for (int i = 0; i < temp.DetaCh.raw.Length; i++)
+                                for (int i = 0; i < carInterior.DetaCh.raw.Length; i++)
                                 {
-                                    if (temp.DetaCh.raw[i].IsEmpty)
+                                    if (carInterior.DetaCh.raw[i].IsEmpty)
                                     {
-                                        int x = EnterExitRPC(PhotonNetwork.player.ID);
-                                        if (x != -1)
+                                        int viewId = EnterExitRPC(PhotonNetwork.player.ID);
+                                        if (viewId != -1)
                                         {
-                                            GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, x);
+                                            GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, viewId);
                                         }
-                                        print(x);
+                                        print(viewId);
                                         break;
                                     }
                                 }
@@ -188,12 +188,12 @@ public class CharacterManager : MonoBehaviour
                 }
                 else
                 {
-                    int x = EnterExitRPC(PhotonNetwork.player.ID);
-                    if (x != -1)
+                    int viewId = EnterExitRPC(PhotonNetwork.player.ID);
+                    if (viewId != -1)
                     {
-                        GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, x);
+                        GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, viewId);
                     }
-                    print(x);
+                    print(viewId);
                 }
             }
         }
@@ -592,16 +592,16 @@ public class CharacterManager : MonoBehaviour
     [PunRPC]
     public void otherPlayerOnCar(int VID)
     {
-        PhotonView[] accsbls = FindObjectsOfType<PhotonView>();
-        foreach (PhotonView abl in accsbls)
+        PhotonView[] views = FindObjectsOfType<PhotonView>();
+        foreach (PhotonView view in views)
         {
             if (VID == GetComponent<PhotonView>().viewID)
             {
                 IsMyCar = true;
             }
-            else if (abl.viewID == VID)
+            else if (view.viewID == VID)
             {
-                CarR = abl.gameObject;
+                CarR = view.gameObject;
                 IsMyCar = false;
             }
         }
@@ -658,10 +658,10 @@ public class CharacterManager : MonoBehaviour
         }
         else
         {
-            PhotonView[] accsbls = FindObjectsOfType<PhotonView>();
-            foreach (PhotonView abl in accsbls)
+            PhotonView[] views = FindObjectsOfType<PhotonView>();
+            foreach (PhotonView view in views)
             {
-                // The own-car test does not depend on abl, so the loop ends on its first pass
+                // The own-car test does not depend on view, so the loop ends on its first pass
                 // whenever VID is this car's view.
                 if (VID == GetComponent<PhotonView>().viewID)
                 {
@@ -669,10 +669,10 @@ public class CharacterManager : MonoBehaviour
                     Debug.Log("We Found Our CAR...   ");
                     break;
                 }
-                else if (abl.viewID == VID)
+                else if (view.viewID == VID)
                 {
-                    CarR = abl.gameObject;
-                    Debug.Log("THIS IS NOT Our CAR,,,   " + abl.gameObject);
+                    CarR = view.gameObject;
+                    Debug.Log("THIS IS NOT Our CAR,,,   " + view.gameObject);
                     IsMyCar = false;
                     break;
                 }
@@ -704,16 +704,16 @@ public class CharacterManager : MonoBehaviour
     int OtherPlayerId = -1;
     public void OnPhotonPlayerDisconnected(PhotonPlayer player)
     {
-        // A passenger whose driver left, or who is leaving itself, runs an exit. The value x is
-        // sent without the -1 check because an occupant exit always returns 0.
+        // A passenger whose driver left, or who is leaving itself, runs an exit. The value viewId
+        // is sent without the -1 check because an occupant exit always returns 0.
         if (OtherPlayerId != -1 && InCar && !IsMyCar)
         {
             if (player.ID == OtherPlayerId || player.ID == PhotonNetwork.player.ID)
             {
                 if (GetComponent<PhotonView>().isMine)
                 {
-                    int x = EnterExitRPC(PhotonNetwork.player.ID);
-                    GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, x);
+                    int viewId = EnterExitRPC(PhotonNetwork.player.ID);
+                    GetComponent<PhotonView>().RPC("EnterExitRPCother", PhotonTargets.OthersBuffered, viewId);
                     OtherPlayerId = -1;
                     Debug.Log("Player Disconnected xmxmxmxxm" + player.name);
                 }
@@ -772,7 +772,7 @@ public class CharacterManager : MonoBehaviour
     {
         // The interior orbit camera is reset to world zero rotation so the face view starts from a
         // fixed heading.
-        UltimateOrbitCamera thirdPersonCamera = CharacterController.GetComponent<CharacterInput>().InteriorCam.GetComponent<UltimateOrbitCamera>();
-        thirdPersonCamera.transform.rotation = Quaternion.Euler(0, 0, 0);
+        UltimateOrbitCamera orbitCamera = CharacterController.GetComponent<CharacterInput>().InteriorCam.GetComponent<UltimateOrbitCamera>();
+        orbitCamera.transform.rotation = Quaternion.Euler(0, 0, 0);
     }
 }
