@@ -37,7 +37,7 @@ public class InteriorScript : MonoBehaviour {
 
 	public DetaSerializ DetaCh;
 
-	private DetaSerializ Detaxmx;
+	private DetaSerializ seatedSlots;
 
 	// Update is called once per frame
 	void Update () {
@@ -165,7 +165,7 @@ public class InteriorScript : MonoBehaviour {
 	/// </summary>
 	public void SetPlayerDown(FullBodyBipedIK IK,DetaSerializ DetaChx)
 	{
-		Detaxmx = DetaChx;
+		seatedSlots = DetaChx;
 		
 
 		foreach ( DetaSerializ.DataRaw raw in DetaChx.raw ) {
@@ -242,7 +242,7 @@ public class InteriorScript : MonoBehaviour {
 	{
 		IK.gameObject.transform.parent.gameObject.GetComponent<CharacterInput> ().SyncPos = true;
 
-		Detaxmx.raw [x].IsEmpty = true;
+		seatedSlots.raw [x].IsEmpty = true;
 		x = -1;
 
 
