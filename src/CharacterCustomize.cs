@@ -293,8 +293,8 @@ public class CharacterCustomize : MonoBehaviour {
             SaveLoad.MaskNum=MaskNumber;
             SaveLoad.SkinNum=SkinNumber;
             SaveLoad.SkinColor=SkinColor;
-           string a= JsonConvert.SerializeObject(SaveLoad);
-            PlayerPrefs.SetString("CharacterCustomize",a);
+           string json= JsonConvert.SerializeObject(SaveLoad);
+            PlayerPrefs.SetString("CharacterCustomize",json);
            
         
     }
