@@ -60,7 +60,7 @@ public class ColorPickerTester : MonoBehaviour {
 	bool Gear;
 	Texture LightTexture;
 
-	Material WindowsColorInstancex;
+	Material WindowsColorInstance;
 	[HideInInspector]
 	public HSVPicker decalPicker;
 
@@ -68,7 +68,7 @@ public class ColorPickerTester : MonoBehaviour {
 	public bool PaintWindows;
 	Color LightColors;
 	Color WindwosColor;
-	RCCCarControllerV2 MyCarsx;
+	RCCCarControllerV2 RCCCarController;
 	[HideInInspector]
 	public float GearIs;
 	public void EnableInterior(bool enabledInt){
@@ -117,15 +117,15 @@ public class ColorPickerTester : MonoBehaviour {
 
 		}
 
-		MyCarsx = this.gameObject.GetComponent<RCCCarControllerV2>();
+		RCCCarController = this.gameObject.GetComponent<RCCCarControllerV2>();
 		FrontTextColore = GetComponent<CarTexts>().FrontText;
 		RearTextColore = GetComponent<CarTexts>().RearText;
 		// headLights needs at least five entries: a Light at index 0 and MeshRenderers at 1 to 4.
-		HeadLigrt = MyCarsx.headLights [0].GetComponent<Light> ();
-		HeadLigrt1 = MyCarsx.headLights [1].GetComponent<MeshRenderer> ();
-		HeadLigrt2 = MyCarsx.headLights [2].GetComponent<MeshRenderer> ();
-		HeadLigrt3 = MyCarsx.headLights [3].GetComponent<MeshRenderer> ();
-		HeadLigrt4 = MyCarsx.headLights [4].GetComponent<MeshRenderer> ();
+		HeadLigrt = RCCCarController.headLights [0].GetComponent<Light> ();
+		HeadLigrt1 = RCCCarController.headLights [1].GetComponent<MeshRenderer> ();
+		HeadLigrt2 = RCCCarController.headLights [2].GetComponent<MeshRenderer> ();
+		HeadLigrt3 = RCCCarController.headLights [3].GetComponent<MeshRenderer> ();
+		HeadLigrt4 = RCCCarController.headLights [4].GetComponent<MeshRenderer> ();
 		// Kept so LoadSavedTexting can give its replacement light material the same texture.
 		LightTexture = HeadLigrt4.material.mainTexture;
 
@@ -175,12 +175,12 @@ public class ColorPickerTester : MonoBehaviour {
 		// Only FT is null-checked; RT must exist whenever FT does.
 		if (GetComponent<DecalCarManager> ().FT != null) {
 		
-		 int FT = GetComponent<DecalCarManager> ().FT.GetComponent<MaterialNumberHelper> ().MaterialNumber;
-		int RT = GetComponent<DecalCarManager> ().RT.GetComponent<MaterialNumberHelper> ().MaterialNumber;
+		 int materialNumberF = GetComponent<DecalCarManager> ().FT.GetComponent<MaterialNumberHelper> ().MaterialNumber;
+		int materialNumberR = GetComponent<DecalCarManager> ().RT.GetComponent<MaterialNumberHelper> ().MaterialNumber;
 		Material[] myMaterialsF = GetComponent<DecalCarManager>().FT.GetComponent<MeshRenderer>().materials;
 			Material[] myMaterialsR = GetComponent<DecalCarManager>().RT.GetComponent<MeshRenderer>().materials;
-		myMaterialsF [FT] = CarColorInstance;
-		myMaterialsR [RT] = CarColorInstance;
+		myMaterialsF [materialNumberF] = CarColorInstance;
+		myMaterialsR [materialNumberR] = CarColorInstance;
 
 			// The materials array is a copy, so it has to be assigned back for the swap to take
 			// effect.
@@ -188,11 +188,11 @@ public class ColorPickerTester : MonoBehaviour {
 			GetComponent<DecalCarManager> ().RT.GetComponent<MeshRenderer>().materials = myMaterialsR;
 		}
 
-		WindowsColorInstancex = this.gameObject.GetComponent<CarTexts>().WindowsColorInstance;
+		WindowsColorInstance = this.gameObject.GetComponent<CarTexts>().WindowsColorInstance;
 		MyRimColore = this.GetComponent <CarTexts>().RimMaterial;
 
 		// Cars not owned locally lose their character controller and interior objects.
-		if (!MyCarsx.IsMinex) {
+		if (!RCCCarController.IsMinex) {
 			Destroy (GetComponent<RCCCharacterController> ());
 			foreach (GameObject Interiors in CarInterior) {
 				Destroy (Interiors);
@@ -217,7 +217,7 @@ public class ColorPickerTester : MonoBehaviour {
 		});
 
 		GlassColorP.onValueChanged.AddListener(color => {
-			this.WindowsColorInstancex.color = color;
+			this.WindowsColorInstance.color = color;
 					print(color);
 
 		});
@@ -307,16 +307,16 @@ public class ColorPickerTester : MonoBehaviour {
 		// front 0.3 with rear 0 gives 0.25 everywhere.
 		if (Ccolor.FontSus == 0 || Ccolor.RearSus == 0) {
 
-					MyCarsx.FrontLeftWheelCollider.suspensionDistance = 0.25f;
-					MyCarsx.FrontRightWheelCollider.suspensionDistance = 0.25f;
-					MyCarsx.RearLeftWheelCollider.suspensionDistance = 0.25f;
-					MyCarsx.RearRightWheelCollider.suspensionDistance = 0.25f;
+					RCCCarController.FrontLeftWheelCollider.suspensionDistance = 0.25f;
+					RCCCarController.FrontRightWheelCollider.suspensionDistance = 0.25f;
+					RCCCarController.RearLeftWheelCollider.suspensionDistance = 0.25f;
+					RCCCarController.RearRightWheelCollider.suspensionDistance = 0.25f;
 
 			} else {
-					MyCarsx.FrontLeftWheelCollider.suspensionDistance = Ccolor.FontSus;
-					MyCarsx.FrontRightWheelCollider.suspensionDistance = Ccolor.FontSus;
-					MyCarsx.RearLeftWheelCollider.suspensionDistance = Ccolor.RearSus;
-					MyCarsx.RearRightWheelCollider.suspensionDistance = Ccolor.RearSus;
+					RCCCarController.FrontLeftWheelCollider.suspensionDistance = Ccolor.FontSus;
+					RCCCarController.FrontRightWheelCollider.suspensionDistance = Ccolor.FontSus;
+					RCCCarController.RearLeftWheelCollider.suspensionDistance = Ccolor.RearSus;
+					RCCCarController.RearRightWheelCollider.suspensionDistance = Ccolor.RearSus;
 			
 			
 			}
@@ -380,8 +380,8 @@ public class ColorPickerTester : MonoBehaviour {
 	/// left wheels alone.
 	/// </summary>
 	public void SaveCarColor(){
-		if (MyCarsx == null) {
-			MyCarsx = this.GetComponent<RCCCarControllerV2> ();
+		if (RCCCarController == null) {
+			RCCCarController = this.GetComponent<RCCCarControllerV2> ();
 		}
 		Gear = P2.GearToggle.isOn;
 
@@ -392,8 +392,8 @@ public class ColorPickerTester : MonoBehaviour {
 		}
 
 		// SAVE SO SUSS
-		float FSus =  MyCarsx.FrontLeftWheelCollider.suspensionDistance ;
-		float RSus =  MyCarsx.RearLeftWheelCollider.suspensionDistance ;
+		float FSus =  RCCCarController.FrontLeftWheelCollider.suspensionDistance ;
+		float RSus =  RCCCarController.RearLeftWheelCollider.suspensionDistance ;
 
 		// The same zero rule as on load: a zero on either axle saves 0.25 for both.
 		if (FSus == 0 || RSus == 0) {
@@ -423,7 +423,7 @@ public class ColorPickerTester : MonoBehaviour {
 		MyTexts.RearText = T.RearText.text;
 
 		MyTexts.STextWindowsColor =  ColorToHex(RearTextColore.color) ;
-		MyTexts.LightColor = ColorToHex (MyCarsx.headLights[0].GetComponent<Light>().color);
+		MyTexts.LightColor = ColorToHex (RCCCarController.headLights[0].GetComponent<Light>().color);
 
 		CarSave.CarSaveText (CarName + "Text" ,MyTexts);
 	}
@@ -463,7 +463,7 @@ public class ColorPickerTester : MonoBehaviour {
 
 			CarT.FrontText.color = Hex2RGB (MyTexts.STextWindowsColor);
 
-		MyCarsx.headLights[0].GetComponent<Light>().color =  Hex2RGB(MyTexts.LightColor) ;
+		RCCCarController.headLights[0].GetComponent<Light>().color =  Hex2RGB(MyTexts.LightColor) ;
 		// One new material is shared by all four light meshes, carrying the texture captured in
 		// Awake.
 		LightColorInstance = new Material(Shader.Find("Mobile/Particles/AdditiveXMX"));
@@ -484,10 +484,10 @@ public class ColorPickerTester : MonoBehaviour {
 	/// </summary>
 	public static string ColorToHex(Color color)
 	{
-		int num = Mathf.RoundToInt(color.r * 255f);
-		int num2 = Mathf.RoundToInt(color.g * 255f);
-		int num3 = Mathf.RoundToInt(color.b * 255f);
-		return string.Format("#{0:X2}{1:X2}{2:X2}", num, num2, num3);
+		int r = Mathf.RoundToInt(color.r * 255f);
+		int g = Mathf.RoundToInt(color.g * 255f);
+		int b = Mathf.RoundToInt(color.b * 255f);
+		return string.Format("#{0:X2}{1:X2}{2:X2}", r, g, b);
 	}
 
 	/// <summary>
@@ -500,23 +500,23 @@ public class ColorPickerTester : MonoBehaviour {
 		{
 			hexColor = hexColor.Replace("#", string.Empty);
 		}
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
+		int r = 0;
+		int g = 0;
+		int b = 0;
 		if (hexColor.Length == 6)
 		{
-			num = int.Parse(hexColor.Substring(0, 2), NumberStyles.AllowHexSpecifier);
-			num2 = int.Parse(hexColor.Substring(2, 2), NumberStyles.AllowHexSpecifier);
-			num3 = int.Parse(hexColor.Substring(4, 2), NumberStyles.AllowHexSpecifier);
+			r = int.Parse(hexColor.Substring(0, 2), NumberStyles.AllowHexSpecifier);
+			g = int.Parse(hexColor.Substring(2, 2), NumberStyles.AllowHexSpecifier);
+			b = int.Parse(hexColor.Substring(4, 2), NumberStyles.AllowHexSpecifier);
 		}
 		else if (hexColor.Length == 3)
 		{
-			num = int.Parse(hexColor[0].ToString() + hexColor[0].ToString(), NumberStyles.AllowHexSpecifier);
-			num2 = int.Parse(hexColor[1].ToString() + hexColor[1].ToString(), NumberStyles.AllowHexSpecifier);
-			num3 = int.Parse(hexColor[2].ToString() + hexColor[2].ToString(), NumberStyles.AllowHexSpecifier);
+			r = int.Parse(hexColor[0].ToString() + hexColor[0].ToString(), NumberStyles.AllowHexSpecifier);
+			g = int.Parse(hexColor[1].ToString() + hexColor[1].ToString(), NumberStyles.AllowHexSpecifier);
+			b = int.Parse(hexColor[2].ToString() + hexColor[2].ToString(), NumberStyles.AllowHexSpecifier);
 		}
 		// The result is always fully opaque.
-		Color32 color = new Color32((byte)num, (byte)num2, (byte)num3, 255);
+		Color32 color = new Color32((byte)r, (byte)g, (byte)b, 255);
 		return color;
 	}
 
