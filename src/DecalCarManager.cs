@@ -36,8 +36,8 @@ public class DecalCarManager : MonoBehaviour{
 	/// <summary>
 	/// True while the front bumper is shown; DesableFT flips it on each call.
 	/// </summary>
-	private bool des1=true;
-	private bool des2=true;
+	private bool frontBumperShown=true;
+	private bool rearBumperShown=true;
 	[HideInInspector]
 	public  GameObject FT;
 	[HideInInspector]
@@ -96,16 +96,16 @@ public class DecalCarManager : MonoBehaviour{
 
 	public void DesableFT ()
 	{
-		if (des1) {
+		if (frontBumperShown) {
 			FT.SetActive(false);
-			des1 = false;
+			frontBumperShown = false;
 			// Hides the front text's grandparent object together with the bumper, so the text does
 			// not float where the bumper was.
 			GetComponent<CarTexts>().FrontCarCharAR.transform.parent.transform.parent.gameObject.SetActive(false);
 			FrontBumper = 2;
 		} else {
 			FT.SetActive(true);
-			des1 = true;
+			frontBumperShown = true;
 			GetComponent<CarTexts>().FrontCarCharAR.transform.parent.transform.parent.gameObject.SetActive(true);
 			FrontBumper = 4;
 		}
@@ -116,14 +116,14 @@ public class DecalCarManager : MonoBehaviour{
 	public void DesableRT ()
 	{
 		
-		if (des2) {
+		if (rearBumperShown) {
 			RT.SetActive(false);
-			des2 = false;
+			rearBumperShown = false;
 			GetComponent<CarTexts>().rearCarCharAR.transform.parent.transform.parent.gameObject.SetActive(false);
 			RearBumper = 2;
 		} else {
 			RT.SetActive(true);
-			des2 = true;
+			rearBumperShown = true;
 			GetComponent<CarTexts>().rearCarCharAR.transform.parent.transform.parent.gameObject.SetActive(true);
 			RearBumper = 4;
 		}
@@ -164,13 +164,13 @@ public class DecalCarManager : MonoBehaviour{
 		
 		if (bum == 2) {
 			FT.SetActive(false);
-			des1 = false;
+			frontBumperShown = false;
 
 			GetComponent<CarTexts>().FrontCarCharAR.transform.parent.transform.parent.gameObject.SetActive(false);
 
 		} else if (bum == 4) {
 			FT.SetActive(true);
-			des1 = true;
+			frontBumperShown = true;
 			GetComponent<CarTexts>().FrontCarCharAR.transform.parent.transform.parent.gameObject.SetActive(true);
 		}
 	}
@@ -180,11 +180,11 @@ public class DecalCarManager : MonoBehaviour{
 	{
 		if (bum == 2) {
 			RT.SetActive(false);
-			des2 = false;
+			rearBumperShown = false;
 			GetComponent<CarTexts>().rearCarCharAR.transform.parent.transform.parent.gameObject.SetActive(false);
 		} else if (bum == 4) {
 			RT.SetActive(true);
-			des2 = true;
+			rearBumperShown = true;
 			GetComponent<CarTexts>().rearCarCharAR.transform.parent.transform.parent.gameObject.SetActive(true);
 		}
 
