@@ -49,7 +49,7 @@ namespace Dalbedor.DecalSystem.Example
 		public bool xmx = true ;
         #region BP
         private bool EnableEditMood ;
-        private int projx ;
+        private int removedProjectorIndex ;
               
 				#endregion
 				#region RT
@@ -193,7 +193,7 @@ namespace Dalbedor.DecalSystem.Example
 
         public void RemoveDecals(int value)
         {
-			projx = value;
+			removedProjectorIndex = value;
 		// The projector is rebuilt after removal, now with index 13.
 		RemoveProjector(a_Projector [value]);
 				a_Projector [value].uv1RectangleIndex = 13;
@@ -291,20 +291,20 @@ namespace Dalbedor.DecalSystem.Example
 		xmx = !xmx;
         }
 
-        public void RemoveProjector(DS_DecalProjector a_Projectorx)
+        public void RemoveProjector(DS_DecalProjector projector)
         {
 			InitializeIfNeeded();
-			RemoveProjectorInternal(a_Projectorx);
+			RemoveProjectorInternal(projector);
 			m_Decals.UpdateDecalsMeshes(m_DecalsMesh);
         }
-		public void UpdateProjector(DS_DecalProjector a_Projectorx)
+		public void UpdateProjector(DS_DecalProjector projector)
 			{
 				
 				// Removing first keeps one wrapped entry per projector, however often this runs.
-				RemoveProjectorInternal(a_Projectorx);
+				RemoveProjectorInternal(projector);
 				
-				WrappedDecalProjector decalProjector = new WrappedDecalProjector(a_Projectorx);
-				m_UsedDecalProjectors.Add(a_Projectorx);
+				WrappedDecalProjector decalProjector = new WrappedDecalProjector(projector);
+				m_UsedDecalProjectors.Add(projector);
 				m_UsedWrappedDecalProjectors.Add(decalProjector);
 
 				m_DecalsMesh.AddProjector(decalProjector);
@@ -332,11 +332,11 @@ namespace Dalbedor.DecalSystem.Example
 		        /// Removes the same index from both lists so the pairing holds. A projector that is
 		        /// not in the list is ignored, so calling this twice is harmless.
 		        /// </summary>
-		        private void RemoveProjectorInternal(DS_DecalProjector a_Projector)
+		        private void RemoveProjectorInternal(DS_DecalProjector projector)
         {
-			if(m_UsedDecalProjectors.Contains(a_Projector))
+			if(m_UsedDecalProjectors.Contains(projector))
 			{
-				int projectorIndex = m_UsedDecalProjectors.IndexOf(a_Projector);
+				int projectorIndex = m_UsedDecalProjectors.IndexOf(projector);
 				WrappedDecalProjector decalProjector = m_UsedWrappedDecalProjectors[projectorIndex];
 				
 				m_DecalsMesh.RemoveProjector(decalProjector);
