@@ -28,8 +28,7 @@ public class CarTuningMenu : MonoBehaviour
 
     public void LoadHandling()
     {
-        Dictionary<string, string> arrendingCar = new Dictionary<string, string>();
-         arrendingCar = CarHandlingSave.LoadCarHandling();
+        Dictionary<string, string> savedTunings = CarHandlingSave.LoadCarHandling();
         // Destroy takes effect at the end of the frame, so old buttons stay under ParingObject
         // until then; TuneButtons must already be empty before rebuilding.
         foreach (RectTransform child in ParingObject.transform) {
@@ -38,10 +37,10 @@ public class CarTuningMenu : MonoBehaviour
         // Starts at -1 so the first button gets index 0, matching its position in TuneButtons.
         int buttonIndex = -1;
            
-        if (arrendingCar != null)
+        if (savedTunings != null)
         {
             
-            foreach (KeyValuePair<string, string> handlingKey in arrendingCar)
+            foreach (KeyValuePair<string, string> handlingKey in savedTunings)
             {
                 GameObject button = (GameObject)Instantiate(buton, Vector3.zero, Quaternion.identity);
                 button.GetComponent<HandlingButton>().TuningRealName = handlingKey.Key;
@@ -64,9 +63,9 @@ public class CarTuningMenu : MonoBehaviour
     }
 
 
-    public void DeleteCarTuneKey(string keyx)
+    public void DeleteCarTuneKey(string key)
     {
-        CarHandlingSave.CarTuningDeleteKey(keyx);
+        CarHandlingSave.CarTuningDeleteKey(key);
         TuneButtons.Clear();
         CurrentTune = null;
         LoadHandling();
