@@ -306,11 +306,10 @@ public class CarHandling : MonoBehaviour
     /// </summary>
     public void LoadCarTuningx()
     {
-        Dictionary<string, string> AlredayHaveCarNames = new Dictionary<string, string>();
-        AlredayHaveCarNames = CarHandlingSave.LoadCarHandling();
-        if (AlredayHaveCarNames != null)
+        Dictionary<string, string> savedTunings = CarHandlingSave.LoadCarHandling();
+        if (savedTunings != null)
         {
-            foreach (KeyValuePair<string, string> entry in AlredayHaveCarNames)
+            foreach (KeyValuePair<string, string> entry in savedTunings)
             {
                 Debug.Log(entry.Key + "  ==  " + PlayerPrefs.GetString("TuningKey"));
                 if(entry.Key== PlayerPrefs.GetString("TuningKey"))
@@ -333,7 +332,7 @@ public class CarHandling : MonoBehaviour
                     
                     // Re-reads the suspension from the front-left wheel so fields other than
                     // spring and damper keep the car's current values.
-                    springJoint = springJoint = RCCCarController.FrontLeftWheelCollider.suspensionSpring;
+                    springJoint = RCCCarController.FrontLeftWheelCollider.suspensionSpring;
 
                     springJoint.spring = carTuning.SuspensionSpring;
                     springJoint.damper = carTuning.SuspensionDamper;
