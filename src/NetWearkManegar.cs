@@ -208,12 +208,12 @@ public class NetWearkManegar : Photon.PunBehaviour {
 
 	public string GetWeather()
 	{
-		int Venn = PlayerPrefs.GetInt ("weather");
-		if(Venn == 1)
+		int weatherCode = PlayerPrefs.GetInt ("weather");
+		if(weatherCode == 1)
 			return "ليل ماطر";
-		else if(Venn == 2)
+		else if(weatherCode == 2)
 			return "ليل";
-		else if(Venn == 3)
+		else if(weatherCode == 3)
 			return "نهار ماطر";
 		else 
 			return "نهار";
@@ -430,7 +430,7 @@ public class NetWearkManegar : Photon.PunBehaviour {
 		foreach (RoomInfo room in PhotonNetwork.GetRoomList ()) {
 			if (room.name.Contains (name)) {
 					
-					GameObject RoomItem = (GameObject)Instantiate (RoomObject, Vector3.zero, Quaternion.identity);
+					GameObject RoomItem = Instantiate (RoomObject, Vector3.zero, Quaternion.identity);
 				RoomItem.transform.Find ("Text").GetComponent<Text> ().text = ArabicFixer.Fix(room.name,false,false) + " : " + room.playerCount + " / " + room.maxPlayers;
 					RoomItem.GetComponent<JoinRoomButton> ().netWearkManegar = xNet;
 					RoomItem.GetComponent<JoinRoomButton> ().RoomName = room.name;
@@ -453,7 +453,7 @@ public class NetWearkManegar : Photon.PunBehaviour {
 		foreach (RoomInfo room in PhotonNetwork.GetRoomList ()) {
 			if (room.name.Contains (RoomNameForSearch.text)) {
 
-				GameObject RoomItem = (GameObject)Instantiate (RoomObject, Vector3.zero, Quaternion.identity);
+				GameObject RoomItem = Instantiate (RoomObject, Vector3.zero, Quaternion.identity);
 				RoomItem.transform.Find ("Text").GetComponent<Text> ().text = ArabicFixer.Fix(room.name,false,false) + " : " + room.playerCount + " / " + room.maxPlayers;
 				RoomItem.GetComponent<JoinRoomButton> ().netWearkManegar = xNet;
 				RoomItem.GetComponent<JoinRoomButton> ().RoomName = room.name;
@@ -501,31 +501,31 @@ public class NetWearkManegar : Photon.PunBehaviour {
 		UIcAMERA.SetActive (false);
 		RemoteRoomName = MapIs;
 			if (MapNumber == 4) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/Desert_2oN",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/Desert_2oN",typeof(GameObject)))as GameObject;
 			SkidMark.SetActive (false);
 		} else if (MapNumber == 5) {
-			GameObject y = Instantiate(Resources.Load("NewMaps/tafger_finaloN",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/tafger_finaloN",typeof(GameObject)))as GameObject;
 		} else if (MapNumber == 2) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/New_City_Update_07",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/New_City_Update_07",typeof(GameObject)))as GameObject;
 		}else if (MapNumber == 3) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/Desert_Level",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/Desert_Level",typeof(GameObject)))as GameObject;
 		}else if (MapNumber == 1) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/CityPrefap",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/CityPrefap",typeof(GameObject)))as GameObject;
 		}else if (MapNumber == 6) {
-			GameObject x = Instantiate(Resources.Load("Enviroments/Env",typeof(GameObject)))as GameObject;
-			x.transform.Find("FinishLine").gameObject.SetActive(false);
+			GameObject map = Instantiate(Resources.Load("Enviroments/Env",typeof(GameObject)))as GameObject;
+			map.transform.Find("FinishLine").gameObject.SetActive(false);
 		}else if (MapNumber == 7) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/waterfrontMap",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/waterfrontMap",typeof(GameObject)))as GameObject;
 		}else if (MapNumber == 9) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/NazlaoN",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/NazlaoN",typeof(GameObject)))as GameObject;
 		}else if (MapNumber == 10) {
 			MapsLoader.SetActive (true);
 		}else if (MapNumber == 11) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/Circle_Road_Final",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/Circle_Road_Final",typeof(GameObject)))as GameObject;
 		}else if (MapNumber == 12) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/AirPort",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/AirPort",typeof(GameObject)))as GameObject;
 		}else if (MapNumber == 13) {
-			GameObject x = Instantiate(Resources.Load("NewMaps/thaerStreetOn",typeof(GameObject)))as GameObject;
+			GameObject map = Instantiate(Resources.Load("NewMaps/thaerStreetOn",typeof(GameObject)))as GameObject;
 		}
 		foreach(GameObject x in SetItActive)
 		{
@@ -594,18 +594,18 @@ public class NetWearkManegar : Photon.PunBehaviour {
 
 		Resources.UnloadUnusedAssets ();
 	}
-	public void Loopy(string RoomName,int MapNumberx,int weatherNum)
+	public void Loopy(string RoomName,int mapNumber,int weatherNum)
 	{
 		if (!PhotonNetwork.inRoom) {
 			PhotonNetwork.playerName = UserName.text;
 			PlayerPrefs.SetString ("playerName", UserName.text);
 			PlayerPrefs.SetString ("MapIs", RoomName);
 			RemoteRoomName = RoomName;
-			MapNumber = MapNumberx;
+			MapNumber = mapNumber;
 			WeatherNumber = weatherNum;
 			RefreshNwo (true);
 			PhotonNetwork.JoinRoom (RoomName);
-			if (MapNumberx == 10) {
+			if (mapNumber == 10) {
 				StartCoroutine (builderUi.Sendm ());
 			}
 
@@ -625,7 +625,7 @@ public class NetWearkManegar : Photon.PunBehaviour {
 				Destroy (child.gameObject);
 			}
 			foreach (PhotonPlayer player in PhotonNetwork.playerList) {
-				GameObject PlayerItem = (GameObject)Instantiate (PlayerList, Vector3.zero, Quaternion.identity);
+				GameObject PlayerItem = Instantiate (PlayerList, Vector3.zero, Quaternion.identity);
 				PlayerItem.transform.Find ("Text").GetComponent<Text> ().text = player.name;
 				PlayerItem.transform.parent = ParintOfListPlayerList.transform;
 			}
@@ -648,8 +648,8 @@ public class NetWearkManegar : Photon.PunBehaviour {
 
 	void Update () {
 	}
-	public void FinishLine(string PlayerNamex) {
-	photonView.RPC ("PlayerFinished", PhotonTargets.All,new object[]{PlayerNamex});
+	public void FinishLine(string playerName) {
+	photonView.RPC ("PlayerFinished", PhotonTargets.All,new object[]{playerName});
 
 
 	}
@@ -684,7 +684,7 @@ public class NetWearkManegar : Photon.PunBehaviour {
 			}		
 			int NumberOfPlayer = 1;
 			foreach (string Player in PlayersArrays) {
-				GameObject PlayerItem = (GameObject)Instantiate (PlayerList, Vector3.zero, Quaternion.identity);
+				GameObject PlayerItem = Instantiate (PlayerList, Vector3.zero, Quaternion.identity);
 				if (NumberOfPlayer == 1) {
 					PlayerItem.GetComponent<Image> ().color = Color.yellow;
 					PlayerItem.transform.Find ("Text").GetComponent<Text> ().text = NumberOfPlayer + ". " + Player + "  ﻖﻨﻜﻟﺍ";
