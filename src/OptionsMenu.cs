@@ -54,8 +54,8 @@ public class OptionsMenu : MonoBehaviour {
 	/// </summary>
 	public void ChangeLang()
 	{
-		int x = PlayerPrefs.GetInt ("Lang");
-		if (x == 0) {
+		int lang = PlayerPrefs.GetInt ("Lang");
+		if (lang == 0) {
 			PlayerPrefs.SetInt ("Lang",1);
 		} else{
 			PlayerPrefs.SetInt ("Lang",0);
@@ -85,8 +85,8 @@ public class OptionsMenu : MonoBehaviour {
 	/// </summary>
 	public void Info( int INf)
 	{
-		int x = PlayerPrefs.GetInt ("Lang");
-		if (x == 1) {
+		int lang = PlayerPrefs.GetInt ("Lang");
+		if (lang == 1) {
 			if (INf == 1) {
 				InfoMenuEN.SetActive (true);
 				optionsEN.SetActive (false);
@@ -127,7 +127,7 @@ public class OptionsMenu : MonoBehaviour {
 		{
 			// WaitForSeconds runs on scaled time. It can only finish because timeScale is set back
 			// to 1 later in this same call; with timeScale left at 0 the panel would never close.
-			StartCoroutine (OptionsMenux ());
+			StartCoroutine (CloseOptionMenu ());
 			foreach (GameObject DesebeldObject in DesebeldObjects)
 			{
 				DesebeldObject.SetActive(true);
@@ -136,7 +136,7 @@ public class OptionsMenu : MonoBehaviour {
 
 		}
 	}
-	IEnumerator OptionsMenux()
+	IEnumerator CloseOptionMenu()
 	{
 		yield return new WaitForSeconds (0.01f);
 		options.SetActive (false);
