@@ -23,8 +23,8 @@ public class UnistormScript : MonoBehaviour {
             }
             else
             {
-                int sca = Netx.GetComponent<NetWearkManegar>().WeatherNumber;
-                SetCloud(sca);
+                int weatherNumber = Netx.GetComponent<NetWearkManegar>().WeatherNumber;
+                SetCloud(weatherNumber);
             }
         }
     }
