@@ -42,7 +42,7 @@ public class CarTuningMenu : MonoBehaviour
             
             foreach (KeyValuePair<string, string> handlingKey in savedTunings)
             {
-                GameObject button = (GameObject)Instantiate(buton, Vector3.zero, Quaternion.identity);
+                GameObject button = Instantiate(buton, Vector3.zero, Quaternion.identity);
                 button.GetComponent<HandlingButton>().TuningRealName = handlingKey.Key;
                 // Only the shown label is reshaped for Arabic; TuningRealName keeps the raw key
                 // used for lookups.
