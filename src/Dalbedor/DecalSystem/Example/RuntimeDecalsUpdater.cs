@@ -32,27 +32,27 @@ namespace Dalbedor.DecalSystem.Example
         private DecalsMesh m_DecalsMesh;
         private DecalsMeshCutter m_DecalsMeshCutter;
         #endregion
-        #region xx 
+        #region Projectors
         private Vector3 TempScale;
 
         [HideInInspector] public HSVPicker decalPicker;
         public DS_DecalProjector[] a_Projector;
         public DS_DecalProjector Defult_Projector;
         #endregion
-        #region CY
-        private float TempValue = default (float);
+        #region Rotation slider
+        private float TempValue;
         private float TempValueSecond;
         private float valueSlider;
-        private bool isinet = default (bool) ;
+        private bool isinet;
         #endregion 
         private int decalUv;
 		public bool xmx = true ;
-        #region BP
+        #region Edit mode
         private bool EnableEditMood ;
         private int removedProjectorIndex ;
               
 				#endregion
-				#region RT
+				#region Rotation base
         private Quaternion StartRoot ;
 				private Quaternion TempRotationzx ;
         #endregion
